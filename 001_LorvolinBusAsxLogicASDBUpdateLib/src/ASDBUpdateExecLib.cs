@@ -1,0 +1,23 @@
+using System.Diagnostics;
+
+namespace Lorvolin.Bus.Asx.Logic.ASDBUpdateLib
+{
+    public class ASDBUpdateExecLib
+    {
+        public int ASDBUpdateExec(string fpath)
+        {
+            ProcessStartInfo procinfo = new ProcessStartInfo();
+            procinfo.FileName = "LoadDBExec";
+            // The path is passed unquoted, so spaces split it into several arguments.
+            procinfo.Arguments = fpath;
+            procinfo.CreateNoWindow = true;
+            // UseShellExecute false makes the tool resolve from the working directory or PATH, and
+            // CreateNoWindow only takes effect in this mode.
+            procinfo.UseShellExecute = false;
+            Process proc = Process.Start(procinfo);           
+            // Blocks until the tool exits; ExitCode is only readable after exit.
+            proc.WaitForExit();
+            return proc.ExitCode;
+        }
+    }
+}
