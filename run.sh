@@ -1,15 +1,39 @@
 #!/usr/bin/env bash
-# Starts one program of the product from a run folder (./run) that holds its shipped files.
-#   ./run.sh LoadDBExec <data file>
+# Starts one program of the product from its run folder, which holds the shipped files under the
+# literal Windows names the code opens.
+#   ./run.sh agent                     the agent (003), in the "renvilor" network namespace
+#   ./run.sh LoadDBExec <data file>    the loader (002), in the agent's run folder
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
-run="$here/run"
 bin=bin/Debug/net48
-[ -f "$here/002_LoadDBExec/$bin/LoadDBExec" ] || dotnet build "$here/RENVILOR.sln" >/dev/null
-mkdir -p "$run"
-cp -p "$here/002_LoadDBExec/$bin/"LoadDBExec* "$here/002_LoadDBExec/$bin/"*.dll "$run/"
-cd "$run"
+x86='C:\Program Files (x86)\Lorvolin'
+agent="$here/003_RENVILORDBReceive/$bin"
+dotnet build "$here/RENVILOR.sln" -v q -nologo >/dev/null
+
+# lays out run/NAME from a build folder; data files are copied only where none are there yet
+layout() {
+  mkdir -p "$here/run/$1"; cd "$here/run/$1"
+  cp -p "$2"/*.exe "$2"/*.dll "$2"/*.config "$2"/LoadDBExec . 2>/dev/null || true
+  cp -n "$here/004_ZenviNia/data/Language.csv" "$x86\\renvilor_Sync\\Language.csv"
+}
+
+display() {
+  if [ -z "${DISPLAY:-}" ]; then
+    export DISPLAY=:99
+    [ -e /tmp/.X11-unix/X99 ] || { Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 1; }
+    pgrep -x trayer >/dev/null || { trayer --edge top --align right >/dev/null 2>&1 & }
+  fi
+  "$here/stubs/lan.sh"
+}
+
 case "${1:-}" in
-  LoadDBExec) shift; exec mono LoadDBExec.exe "$@" ;;
-  *) echo "usage: $0 LoadDBExec <data file>" >&2; exit 2 ;;
+  agent)
+    layout agent "$agent"
+    cp -n "$here/003_RENVILORDBReceive/data/RENVILOR_Agent.xml" "$x86\\RENVILOR_Agent\\RENVILOR_Agent.xml"
+    display
+    exec ip netns exec renvilor mono RENVILOR_DB_Receive.exe ;;
+  LoadDBExec)
+    shift; layout agent "$agent"
+    exec mono LoadDBExec.exe "$@" ;;
+  *) echo "usage: $0 agent | LoadDBExec <data file>" >&2; exit 2 ;;
 esac

@@ -195,20 +195,20 @@ namespace RENVILOR_DB_Receive
             m_strCurPass = strCurPass;
 
             //現在のパスワード用
-            this.txtCurPasswd.SetInputMode(TextBoxExt.eMODE.STRING_LIMITED, CheckParam.ValidSpecialStringsPSSCTAccessUserName);
+            this.txtCurPasswd.SetInputMode((int)TextBoxExt.InputModes.Alphanumeric, CheckParam.ValidSpecialStringsPSSCTAccessUserName);
             // Overrides the designer MaxLength of 8 so an existing password of up to 32 characters
             // can be typed.
             this.txtCurPasswd.MaxLength = 32;
 
             //新しいパスワード用
-            this.txtNewPasswd.SetInputMode(TextBoxExt.eMODE.STRING_LIMITED, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
-            this.txtNewPasswd.InputTarget = TextBoxExtUserPass.eINPUT_TARGET.PASSWORD;
+            this.txtNewPasswd.SetInputMode((int)TextBoxExt.InputModes.Alphanumeric, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
+            this.txtNewPasswd.InputTarget = (int)TextBoxExtUserPass.InputTaget.Password;
             this.txtNewPasswd.MaxLength = 32;
             // Length range for the new password; the box's own validation, reflected in its back
             // colour, governs whether OK can enable.
             this.txtNewPasswd.RequiredMinimum = 8;
             this.txtNewPasswd.RequiredMaximum = 32;
-            this.txtNewPasswd.PasswordType = TextBoxExtUserPass.ePasswordType.NEW_NORMAL;
+            this.txtNewPasswd.PasswordType = (int)CheckParam.ePasswordType.AlphaNumericSign_3TypesMix;
             // The two new-password boxes point at each other so each can validate against the
             // other's text.
             this.txtNewPasswd.PairTxtPassword = this.txtConfirmNewPasswd;
@@ -217,8 +217,8 @@ namespace RENVILOR_DB_Receive
             this.txtNewPasswd.BackColorChanged += new EventHandler(this.TextBox_BackColorChanged);
 
             //新しいパスワード確認用
-            this.txtConfirmNewPasswd.SetInputMode(TextBoxExt.eMODE.STRING_LIMITED, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
-            this.txtConfirmNewPasswd.InputTarget = TextBoxExtUserPass.eINPUT_TARGET.PASSWORD_CONFIRM;
+            this.txtConfirmNewPasswd.SetInputMode((int)TextBoxExt.InputModes.Alphanumeric, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
+            this.txtConfirmNewPasswd.InputTarget = (int)TextBoxExtUserPass.InputTaget.RePassword;
             this.txtConfirmNewPasswd.MaxLength = 32;
             this.txtConfirmNewPasswd.RequiredMinimum = 8;
             this.txtConfirmNewPasswd.RequiredMaximum = 32;

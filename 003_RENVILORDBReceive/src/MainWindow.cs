@@ -358,8 +358,9 @@ namespace RENVILOR_DB_Receive
             db = new ASDBUpdateExecLib();
 
             //ASM制御IPC通信用インスタンス生成
-            IpcClientChannel clientChannel = new IpcClientChannel();
-            ChannelServices.RegisterChannel(clientChannel, true);
+            IChannel clientChannel = new IpcClientChannel();
+            // ensureSecurity only where the channel is securable (Mono's unix IPC channel is not)
+            ChannelServices.RegisterChannel(clientChannel, clientChannel is ISecurableChannel);
 
             ipcMsg = (CyretixRemoteObject)Activator.GetObject(
               typeof(CyretixRemoteObject), "ipc://cyretixRemote/cyretixMessage");

@@ -385,7 +385,7 @@ namespace RENVILOR_DB_Receive
             this.portNoLabel = new System.Windows.Forms.Label();
             this.portSetButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
-            this.portNoTextBox = new RENVILOR_DB_Receive.TextBoxExt();
+            this.portNoTextBox = new TextBoxExt();
             this.SuspendLayout();
             // 
             // portNoLabel

@@ -6,7 +6,7 @@ using System.Threading;
 using System.Net;
 using System.IO;
 using System.Security.Cryptography;
-using ASDBUpdateLib;
+using Lorvolin.Bus.Asx.Logic.ASDBUpdateLib;
 
 namespace RENVILOR_DB_Receive
 {
