@@ -29,8 +29,13 @@ display() {
 case "${1:-}" in
   agent)
     layout agent "$agent"
-    cp -n "$here/003_RENVILORDBReceive/data/RENVILOR_Agent.xml" "$x86\\RENVILOR_Agent\\RENVILOR_Agent.xml"
+    xml="$x86\\RENVILOR_Agent\\RENVILOR_Agent.xml"
+    cp -n "$here/003_RENVILORDBReceive/data/RENVILOR_Agent.xml" "$xml"
+    # the host application stand-in lives in the run folder; the agent starts it again from there
+    cp -p "$here/stubs/cyretix300ope/$bin/bundle/cyretix300ope.exe" .
+    sed -i "s|<ApplicationProgramDirectory></ApplicationProgramDirectory>|<ApplicationProgramDirectory>$PWD</ApplicationProgramDirectory>|" "$xml"
     display
+    pgrep -f 'cyretix300ope[.]exe' >/dev/null || { ip netns exec renvilor ./cyretix300ope.exe & }
     exec ip netns exec renvilor mono RENVILOR_DB_Receive.exe ;;
   LoadDBExec)
     shift; layout agent "$agent"

@@ -42,7 +42,9 @@ namespace Tests
 
         internal static void Stop(MainWindow window)
         {
-            Ui.Get<Server>(window, "server").CloseServer();
+            Server server = Ui.Get<Server>(window, "server");
+            server.CloseServer();
+            Ui.Get<System.Threading.Thread>(server, "threadServer").Join(5000);
             window.Dispose();
         }
 
@@ -198,8 +200,7 @@ namespace Tests
             }
             finally
             {
-                Ui.Get<Server>(window, "server").CloseServer();
-                window.Dispose();
+                Stop(window);
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 
 namespace Lorvolin.Bus.Asx.Logic.ASDBUpdateLib
@@ -9,7 +10,8 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBUpdateLib
             ProcessStartInfo procinfo = new ProcessStartInfo();
             procinfo.FileName = "LoadDBExec";
             // The path is passed unquoted, so spaces split it into several arguments.
-            procinfo.Arguments = fpath;
+            // Mono parses the argument string like a shell, where a backslash escapes the next character.
+            procinfo.Arguments = Type.GetType("Mono.Runtime") != null ? fpath.Replace("\\", "\\\\") : fpath;
             procinfo.CreateNoWindow = true;
             // UseShellExecute false makes the tool resolve from the working directory or PATH, and
             // CreateNoWindow only takes effect in this mode.

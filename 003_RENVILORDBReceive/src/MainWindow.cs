@@ -1338,6 +1338,12 @@ namespace RENVILOR_DB_Receive
                     cyretixPath = "\"C:\\Program Files\\Lorvolin\\RENVILOR\\cyretix300ope.exe\"";
                     workingDir = "\"C:\\Program Files\\Lorvolin\\RENVILOR\\\"";
                 }
+                // The host application's folder, when the XML names one, replaces the fixed paths.
+                if (m_xmlCtrl.GetMasterAplDirrctory() != "")
+                {
+                    workingDir = m_xmlCtrl.GetMasterAplDirrctory();
+                    cyretixPath = Path.Combine(workingDir, "cyretix300ope.exe");
+                }
 
                 while (true)
                 {
