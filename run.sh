@@ -33,7 +33,7 @@ case "${1:-}" in
     cp -n "$here/003_RENVILORDBReceive/data/RENVILOR_Agent.xml" "$xml"
     # the host application stand-in lives in the run folder; the agent starts it again from there
     cp -p "$here/stubs/cyretix300ope/$bin/bundle/cyretix300ope.exe" .
-    sed -i "s|<ApplicationProgramDirectory></ApplicationProgramDirectory>|<ApplicationProgramDirectory>$PWD</ApplicationProgramDirectory>|" "$xml"
+    perl -0pi -e "s|<ApplicationProgramDirectory>\\s*</ApplicationProgramDirectory>|<ApplicationProgramDirectory>$PWD</ApplicationProgramDirectory>|" "$xml"
     display
     pgrep -f 'cyretix300ope[.]exe' >/dev/null || { ip netns exec renvilor ./cyretix300ope.exe & }
     exec ip netns exec renvilor mono RENVILOR_DB_Receive.exe ;;
