@@ -39,11 +39,20 @@ namespace Tests
         public void Dispose()
         {
             AgentTests.Stop(window);
+            KillHostAndDeviceSettingProgram();
+            Ui.UnregisterChannels();
+        }
+
+        static void KillHostAndDeviceSettingProgram()
+        {
             foreach (string name in new[] { "cyretix300ope", "cyretix300set" })
             {
-                foreach (Process process in Process.GetProcessesByName(name)) process.Kill();
+                foreach (Process process in Process.GetProcessesByName(name))
+                {
+                    process.Kill();
+                    process.WaitForExit();
+                }
             }
-            Ui.UnregisterChannels();
         }
 
         string Cipher(string password) => Protocol.PasswordCipher(password, XmlCtrl.TRIPLE_DES_KEY, XmlCtrl.TRIPLE_DES_KEY3);
@@ -55,6 +64,7 @@ namespace Tests
 
         void StartHost()
         {
+            KillHostAndDeviceSettingProgram();
             StartProcess(Path.Combine(dir, "cyretix300ope.exe"), "");
             Thread.Sleep(2000);
         }
