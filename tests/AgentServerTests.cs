@@ -47,11 +47,7 @@ namespace Tests
         {
             foreach (string name in new[] { "cyretix300ope", "cyretix300set" })
             {
-                foreach (Process process in Process.GetProcessesByName(name))
-                {
-                    process.Kill();
-                    process.WaitForExit();
-                }
+                foreach (Process process in Process.GetProcessesByName(name)) process.Kill();
             }
         }
 
