@@ -129,9 +129,9 @@ namespace Tests
         [Fact]
         public void ARunningDeviceSettingProgramStopsTheUpdateWith5007()
         {
+            StartHost();
             File.Copy("/bin/sleep", Path.Combine(dir, "cyretix300set"));
             StartProcess(Path.Combine(dir, "cyretix300set"), "60");
-            StartHost();
             Protocol.Send(port, Protocol.Command2("127.0.0.1", Cipher(Password)));
             Protocol.Send(port, Protocol.Command3("dbdata", Protocol.Package(new byte[] { 1 }), "127.0.0.1"));
 
