@@ -162,8 +162,8 @@ namespace ZenviNia
             // These settings override the designer values. MaxLength becomes 32 instead of 14, and
             // the required range becomes 5 to 32 instead of 0 to 0. The label text still shows 5
             // to 14.
-            txtUserName.SetInputMode(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha, CheckParam.ValidSpecialStringsPSSCTAccessUserName);
-            txtUserName.InputTarget = TextBoxExtUserPass.TEXTTARGET.USER_NAME;
+            txtUserName.SetInputMode((int)(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha), CheckParam.ValidSpecialStringsPSSCTAccessUserName);
+            txtUserName.InputTarget = (int)TextBoxExtUserPass.InputTaget.User;
             txtUserName.MaxLength = (int)CheckParam.MaxSize.DeviceAccessUserNameLength;
             txtUserName.RequiredMinimum = (int)CheckParam.MinSize.RegistUserNameLength;
             txtUserName.RequiredMaximum = (int)CheckParam.MaxSize.RegistUserNameLength;
@@ -174,13 +174,13 @@ namespace ZenviNia
 
             // The current-password box checks no length range and is not paired with another box.
             // ChangeEnableOKButton only tests it for being non-empty.
-            txtCurPasswd.SetInputMode(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha, CheckParam.ValidSpecialStringsPSSCTAccessUserName);
+            txtCurPasswd.SetInputMode((int)(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha), CheckParam.ValidSpecialStringsPSSCTAccessUserName);
             txtCurPasswd.MaxLength = (int)CheckParam.MaxSize.DeviceAccessPasswordLength;
 
             // The new password uses the password symbol set rather than the user-name one. At
             // present both sets return identical characters.
-            txtNewPasswd.SetInputMode(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
-            txtNewPasswd.InputTarget = TextBoxExtUserPass.TEXTTARGET.PASSWORD_NEW;
+            txtNewPasswd.SetInputMode((int)(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha), CheckParam.ValidSpecialStringsPSSCTAccessPassword);
+            txtNewPasswd.InputTarget = (int)TextBoxExtUserPass.InputTaget.Password;
             txtNewPasswd.MaxLength = (int)CheckParam.MaxSize.DeviceAccessPasswordLength;
             // The minimum here is MinSize.RegistPasswordLength, which is 8. With a maximum of 32
             // the range is 8 to 32, while the wording label says 5 to 8.
@@ -189,14 +189,14 @@ namespace ZenviNia
             // The 3-type mix is meant to need at least three of upper case, lower case, digit and
             // symbol. This assumes TextBoxExt applies that rule in the way
             // CheckParam.PasswordEffectCheck counts types.
-            txtNewPasswd.PasswordType = TextBoxExt.PASSWORD_TYPE.ALPHA_NUMERIC_SIGN_3TYPESMIX;
+            txtNewPasswd.PasswordType = (int)CheckParam.ePasswordType.AlphaNumericSign_3TypesMix;
             // The two new-password boxes point at each other so that each can compare its text
             // with its partner's when deciding its colour.
             txtNewPasswd.PairTxtPassword = txtConfirmNewPasswd;
             txtNewPasswd.BackColorChanged += TextBox_BackColorChanged;
 
-            txtConfirmNewPasswd.SetInputMode(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
-            txtConfirmNewPasswd.InputTarget = TextBoxExtUserPass.TEXTTARGET.PASSWORD_NEW_RE_ENTRY;
+            txtConfirmNewPasswd.SetInputMode((int)(CheckParam.eChars.Numeric | CheckParam.eChars.Alpha), CheckParam.ValidSpecialStringsPSSCTAccessPassword);
+            txtConfirmNewPasswd.InputTarget = (int)TextBoxExtUserPass.InputTaget.RePassword;
             txtConfirmNewPasswd.MaxLength = (int)CheckParam.MaxSize.DeviceAccessPasswordLength;
             txtConfirmNewPasswd.RequiredMinimum = (int)CheckParam.MinSize.RegistPasswordLength;
             txtConfirmNewPasswd.RequiredMaximum = (int)CheckParam.MaxSize.RegistPasswordLength;

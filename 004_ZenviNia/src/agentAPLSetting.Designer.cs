@@ -230,10 +230,15 @@ namespace ZenviNia
 
 		private void exitButton_Click(object sender, EventArgs e)
 		{
+			Close();
 		}
 
 		private void refButton_Click(object sender, EventArgs e)
 		{
+			if (updateFolderBrowserDialog.ShowDialog(this) == DialogResult.OK)
+			{
+				updateFileTextBox.Text = updateFolderBrowserDialog.SelectedPath;
+			}
 		}
 
 		/// <summary>
