@@ -2,6 +2,7 @@
 # Starts one program of the product from its run folder, which holds the shipped files under the
 # literal Windows names the code opens.
 #   ./run.sh agent                     the agent (003), in the "renvilor" network namespace
+#   ./run.sh sender                    the sender (004), in the same network namespace
 #   ./run.sh LoadDBExec <data file>    the loader (002), in the agent's run folder
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
@@ -37,8 +38,15 @@ case "${1:-}" in
     display
     pgrep -f 'cyretix300ope[.]exe' >/dev/null || { ip netns exec renvilor ./cyretix300ope.exe & }
     exec ip netns exec renvilor mono RENVILOR_DB_Receive.exe ;;
+  sender)
+    layout sender "$here/004_ZenviNia/$bin"
+    for f in RENVILOR_Sync.xml RENVILOR_SubPC.xml; do
+      cp -n "$here/004_ZenviNia/data/$f" "$x86\\renvilor_Sync\\$f"
+    done
+    display
+    exec ip netns exec renvilor mono ZenviNia.exe ;;
   LoadDBExec)
     shift; layout agent "$agent"
     exec mono LoadDBExec.exe "$@" ;;
-  *) echo "usage: $0 agent | LoadDBExec <data file>" >&2; exit 2 ;;
+  *) echo "usage: $0 agent | sender | LoadDBExec <data file>" >&2; exit 2 ;;
 esac
