@@ -45,6 +45,9 @@ namespace Tests
             Server server = Ui.Get<Server>(window, "server");
             server.CloseServer();
             Ui.Get<System.Threading.Thread>(server, "threadServer").Join(5000);
+            // Under Mono a tray icon still shown is hidden again by its finalizer, which hangs the
+            // test host when it unloads.
+            Ui.Get<NotifyIcon>(window, "dbRecNotifyIcon").Visible = false;
             window.Dispose();
         }
 

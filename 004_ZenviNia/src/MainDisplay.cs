@@ -1,5 +1,9 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -30,6 +34,7 @@ namespace ZenviNia
             menuChangePassword = 3000020,   //パスワード変更（&C）
             buttonExit = 3000021,           //終了ボタン
             statusIdle = 3000022,           //状態（表示）待機中
+            statusReceiveProcess = 3000023, //状態（表示）状態受信中
             statusSettingProcess = 3000024, //状態（表示）設定同期中
             statusNormalEnd = 3000025,      //状態（表示）設定同期正常完了
             statusAbnormalEnd = 3000026,    //状態（表示）設定同期異常完了
@@ -38,7 +43,19 @@ namespace ZenviNia
             menuSetting = 3000029,          //設定（&S）
             menuHelp = 3000030,             //ヘルプ（&H）
             menuVersion = 3000031,          //バージョン情報（&A）
+            subPCnotSpecified = 3000050,    //装置未指定エラー
+            preSetStatusRecLog = 5000002,   //クライアントログ出力メッセージ（状態取得完了）
+            uploadResponseLog = 5000003,    //クライアントログ出力メッセージ（アップロード）
+            statusCommandLog = 5000004,     //クライアントログ出力メッセージ（状態取得送信）
+            uploadCommandLog = 5000005,     //クライアントログ出力メッセージ（アップロード送信）
+            clientConnectError = 5000006,   //クライアントログ出力メッセージ（クライアント接続エラー）
+            fileNotExistLog = 5000007,      //クライアントログ出力メッセージ（設定Aplファイル不存在）
+            fileNotSpecifiedLog = 5000008,  //クライアントログ出力メッセージ（設定Aplファイル未指定）
         }
+
+        private const Byte command1 = 0x01;         // StatusRecordSend実行要求
+        private const Byte command2 = 0x03;         // PreSetStatusRecordSend実行要求
+        private const Byte response3 = 0x06;        // 設定アプリ実行応答
 
         private LogCtrl m_logCtrl;
         private WordingCtrl m_langFile;
@@ -95,7 +112,9 @@ namespace ZenviNia
             csvFileTextBox = AddFileBox(GetSentence(WordId.settingFilecsv), 255);
 
             statusRecButton = AddButton(GetSentence(WordId.buttonStatusRec), 250);
+            statusRecButton.Click += statusRecButton_Click;
             settingSyncButton = AddButton(GetSentence(WordId.buttonSettingSync), 350);
+            settingSyncButton.Click += settingSyncButton_Click;
             AddButton(GetSentence(WordId.buttonExit), 450).Click += (s, e) => Close();
 
             this.Controls.Add(menu);
@@ -173,18 +192,19 @@ namespace ZenviNia
             }
         }
 
-        // エージェントの状態フラグ（ツール 異常終了 / 正常終了 / 設定同期 / 装置アプリ起動）を文言にする
+        // エージェントの状態フラグを文言にする（エージェントは取り込み成功で0x0200(dbSetNEnd)、
+        // 失敗で0x0400(dbSetAEnd)を立てる。設定同期中は0x0040/0x0100、装置アプリ起動は0x0001）
         private string StatusText(int status)
         {
             if (status < 0)
             {
                 return GetSentence(WordId.statusNotConnect);
             }
-            if ((status & 0x0200) != 0)
+            if ((status & 0x0400) != 0)
             {
                 return GetSentence(WordId.statusAbnormalEnd);
             }
-            if ((status & 0x0400) != 0)
+            if ((status & 0x0200) != 0)
             {
                 return GetSentence(WordId.statusNormalEnd);
             }
@@ -197,6 +217,112 @@ namespace ZenviNia
 
         private void subPCListBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            ShowSubPCState();
+        }
+
+        // 状態受信：コマンド1の応答（45バイト）を表示・保存する
+        private void statusRecButton_Click(object sender, EventArgs e)
+        {
+            if (CheckSubPC())
+            {
+                Communicate(command1, "", "", WordId.statusReceiveProcess, WordId.statusCommandLog);
+            }
+        }
+
+        // 設定同期：確認後、コマンド2（応答2の後、Clientがコマンド3でファイルを送る）
+        private void settingSyncButton_Click(object sender, EventArgs e)
+        {
+            if (!CheckSubPC())
+            {
+                return;
+            }
+            string bakFile = bakFileTextBox.Text.Trim();
+            string csvFile = csvFileTextBox.Text.Trim();
+            if (bakFile == "")
+            {
+                ShowError(WordId.fileNotSpecifiedLog, "");
+                return;
+            }
+            foreach (string file in new[] { bakFile, csvFile })
+            {
+                if (file != "" && !File.Exists(file))
+                {
+                    ShowError(WordId.fileNotExistLog, file);
+                    return;
+                }
+            }
+            using (updateConfirmation dialog = new updateConfirmation(m_logCtrl, m_langFile, m_xmlCtrl))
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    Communicate(command2, bakFile, csvFile, WordId.statusSettingProcess, WordId.uploadCommandLog);
+                }
+            }
+        }
+
+        private bool CheckSubPC()
+        {
+            if (subPCListBox.SelectedItem == null)
+            {
+                MessageBox.Show(this, GetSentence(WordId.subPCnotSpecified), Text);
+                return false;
+            }
+            m_xmlCtrl.SetSubPCXml((string)subPCListBox.SelectedItem);
+            return true;
+        }
+
+        private void ShowError(WordId id, string file)
+        {
+            m_logCtrl.WriteLog(GetSentence(id), LogCtrl.LogLevel.worn, "-", "-", file);
+            MessageBox.Show(this, GetSentence(id) + " " + file, Text);
+        }
+
+        // Clientで選択中のサブPCと通信し、応答をXMLに保存して表示する
+        private void Communicate(Byte command, string sendFile1, string sendFile2, WordId processing, WordId commandLog)
+        {
+            string host = m_xmlCtrl.GetSubPCIp() != "" ? m_xmlCtrl.GetSubPCIp() : m_xmlCtrl.GetSubPCHost();
+            IPAddress address = IPAddress.TryParse(host, out IPAddress ip) ? ip : Dns.GetHostAddresses(host)[0];
+            int port = m_xmlCtrl.GetSubPCPort();
+            Byte[] response1 = new Byte[] { command };
+            Byte[] response2 = new Byte[1];
+            Client client = new Client(m_logCtrl, m_langFile, m_xmlCtrl, address, port, ref response1, ref response2);
+
+            m_logCtrl.WriteLog(GetSentence(commandLog), LogCtrl.LogLevel.info, host, port.ToString(), "-");
+            stateLabels[0].Text = GetSentence(processing);
+            statusRecButton.Enabled = settingSyncButton.Enabled = false;
+            client.StartClient(ref response1, ref response2, sendFile1, sendFile2);
+            while (client.execStatus)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            statusRecButton.Enabled = settingSyncButton.Enabled = true;
+            client.ReceiveResponse(ref response1, ref response2);
+
+            if (client.responseError || response2.Length != 45)
+            {
+                m_logCtrl.WriteLog(GetSentence(WordId.clientConnectError), LogCtrl.LogLevel.worn, host, port.ToString(), "-");
+                ShowSubPCState();
+                return;
+            }
+            // 応答：コード, 状態(UInt16), 結果(4), 開始・終了日時(10+10), IPアドレス(4), ポート(Int32), 成功日時(10)
+            m_xmlCtrl.SetSubPCStatus(BitConverter.ToUInt16(response2, 1));
+            m_xmlCtrl.SetSubPCSettingResult(Encoding.UTF8.GetString(response2, 3, 4));
+            m_xmlCtrl.SetSubPCStartDate(Encoding.UTF8.GetString(response2, 7, 10));
+            m_xmlCtrl.SetSubPCEndDate(Encoding.UTF8.GetString(response2, 17, 10));
+            m_xmlCtrl.SetSubPCSettingIP(new IPAddress(new[] { response2[27], response2[28], response2[29], response2[30] }).ToString());
+            m_xmlCtrl.SetSubPCSettingPort(BitConverter.ToInt32(response2, 31));
+            m_xmlCtrl.SetSubPCSuccessDate(Encoding.UTF8.GetString(response2, 35, 10));
+            WordId resultLog = WordId.preSetStatusRecLog;
+            // 設定同期：応答3（コード, 状態(UInt16), 結果(4)）
+            if (response1[0] == response3 && response1.Length == 7)
+            {
+                m_xmlCtrl.SetSubPCStatus(BitConverter.ToUInt16(response1, 1));
+                m_xmlCtrl.SetSubPCSettingResult(Encoding.UTF8.GetString(response1, 3, 4));
+                resultLog = WordId.uploadResponseLog;
+            }
+            m_xmlCtrl.SaveXMLDoc();
+            m_logCtrl.WriteLog(GetSentence(resultLog), LogCtrl.LogLevel.info, host, port.ToString(), m_xmlCtrl.GetSubPCSettingResult());
             ShowSubPCState();
         }
 

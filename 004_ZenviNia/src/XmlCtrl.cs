@@ -120,7 +120,7 @@ namespace ZenviNia
 
         //  文字列暗号用キー
         public const string TRIPLE_DES_KEY = "KEY_PLACEHOLDER1";
-        public const string TRIPLE_DES_KEY2 = "IV_PLACEHOLDER01";
+        public const string TRIPLE_DES_KEY2 = "Synchronize Serv";
         #endregion
 
         #region ::プロパティ:
