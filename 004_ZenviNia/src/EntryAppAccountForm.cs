@@ -32,12 +32,7 @@ namespace ZenviNia
         {
             m_xmlCtrl = xmlCtrl;
 
-            this.Text = langFile.GetSentence((int)eWordIDs.lblMainTitle);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.ClientSize = new Size(460, 230);
+            DialogLayout.Setup(this, langFile.GetSentence((int)eWordIDs.lblMainTitle), new Size(460, 230), FormStartPosition.CenterScreen);
 
             AddRow(0, langFile.GetSentence((int)eWordIDs.lblNewUserName5to14Chars), txtUserName);
             AddRow(1, langFile.GetSentence((int)eWordIDs.lblNewPassword5to8Chars), txtNewPasswd);

@@ -16,12 +16,7 @@ namespace ZenviNia
 
         public VersionWindow(WordingCtrl langFile, XmlCtrl xmlCtrl)
         {
-            this.Text = langFile.GetSentence((int)WordId.versionDisplayTitle);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.ClientSize = new Size(360, 110);
+            DialogLayout.Setup(this, langFile.GetSentence((int)WordId.versionDisplayTitle), new Size(360, 110), FormStartPosition.CenterScreen);
 
             Label versionLabel = new Label();
             versionLabel.Text = Application.ProductName + "  Version " + Application.ProductVersion;

@@ -18,19 +18,14 @@ namespace ZenviNia
 
         public updateConfirmation(LogCtrl logCtrl, WordingCtrl langFile, XmlCtrl xmlCtrl)
         {
-            this.Text = langFile.GetSentence((int)WordId.confirmationOKCancel);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(360, 100);
+            DialogLayout.Setup(this, langFile.GetSentence((int)WordId.confirmationOKCancel), new Size(360, 100), FormStartPosition.CenterParent);
 
             Label message = new Label();
             message.Text = langFile.GetSentence((int)WordId.synchronizationConfirmation);
             message.Location = new Point(20, 15);
             message.Size = new Size(320, 30);
             this.Controls.Add(message);
-            ConfirmButtons.Add(this, langFile.GetSentence((int)WordId.buttonOK), langFile.GetSentence((int)WordId.buttonCancel));
+            DialogLayout.AddConfirmButtons(this, langFile.GetSentence((int)WordId.buttonOK), langFile.GetSentence((int)WordId.buttonCancel));
         }
     }
 }
