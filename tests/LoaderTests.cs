@@ -52,6 +52,9 @@ namespace Tests
             Assert.Equal(0, new ASDBUpdateExecLib().ASDBUpdateExec(dataFile));
             Assert.Equal(new byte[] { 9, 8, 7 }, File.ReadAllBytes(Path.Combine(BinDir, "ASDB.dat")));
             Assert.Equal(1, new ASDBUpdateExecLib().ASDBUpdateExec(Path.Combine(BinDir, "missing.bin")));
+            File.WriteAllBytes(Path.Combine(BinDir, "lib data.bin"), new byte[] { 6 });
+            Assert.Equal(0, new ASDBUpdateExecLib().ASDBUpdateExec(Path.Combine(BinDir, "lib data.bin")));
+            Assert.Equal(new byte[] { 6 }, File.ReadAllBytes(Path.Combine(BinDir, "ASDB.dat")));
         }
     }
 }

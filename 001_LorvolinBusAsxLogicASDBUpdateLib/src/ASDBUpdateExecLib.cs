@@ -9,17 +9,19 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBUpdateLib
         {
             ProcessStartInfo procinfo = new ProcessStartInfo();
             procinfo.FileName = "LoadDBExec";
-            // The path is passed unquoted, so spaces split it into several arguments.
+            // The path is quoted, so spaces stay within one argument.
             // Mono parses the argument string like a shell, where a backslash escapes the next character.
-            procinfo.Arguments = Type.GetType("Mono.Runtime") != null ? fpath.Replace("\\", "\\\\") : fpath;
+            procinfo.Arguments = "\"" + (Type.GetType("Mono.Runtime") != null ? fpath.Replace("\\", "\\\\") : fpath) + "\"";
             procinfo.CreateNoWindow = true;
             // UseShellExecute false makes the tool resolve from the working directory or PATH, and
             // CreateNoWindow only takes effect in this mode.
             procinfo.UseShellExecute = false;
-            Process proc = Process.Start(procinfo);           
-            // Blocks until the tool exits; ExitCode is only readable after exit.
-            proc.WaitForExit();
-            return proc.ExitCode;
+            using (Process proc = Process.Start(procinfo))
+            {
+                // Blocks until the tool exits; ExitCode is only readable after exit.
+                proc.WaitForExit();
+                return proc.ExitCode;
+            }
         }
     }
 }
