@@ -2,6 +2,8 @@ extern alias agent;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using agent::RENVILOR_DB_Receive;
 using agent::ZenviNia;
@@ -97,6 +99,45 @@ namespace Tests
             Assert.Equal(4, response[0]);
             Assert.Equal("5016", Protocol.Result(response));
             Assert.Contains(words.GetSentence(8000026), Ui.Log(dir));
+            // the refused login leaves no address that a package could then claim
+            Assert.Equal("5003", Protocol.Result(Protocol.Send(port, Protocol.Command3("dbdata", Protocol.Package(new byte[] { 1 }), "127.0.0.1"))));
+        }
+
+        [Fact]
+        public void APackageOnTheSameConnectionAsThePasswordIsAnsweredAfterAnEarlierSession()
+        {
+            Protocol.Send(port, Protocol.Command1());
+
+            byte[] response = Protocol.Send(port, Protocol.Command2("127.0.0.1", Cipher(Password)), Protocol.Command3("dbdata", Protocol.Package(new byte[] { 1 }), "127.0.0.1"));
+            Assert.Equal(6, response[0]);
+            Assert.Equal("0011", Protocol.Result(response));
+        }
+
+        [Fact]
+        public void AFileNameWithADirectoryPartIsWrittenInsideTheDownloadFolder()
+        {
+            Protocol.Send(port, Protocol.Command2("127.0.0.1", Cipher(Password)));
+
+            Assert.Equal("0011", Protocol.Result(Protocol.Send(port, Protocol.Command3("sub/dbdata", Protocol.Package(new byte[] { 1 }), "127.0.0.1"))));
+            Assert.True(File.Exists(Path.Combine(dir, xml.GetMasterParentDLDirectoryName() + "\\" + xml.GetMasterDLDirectoryName() + "\\dbdata")));
+        }
+
+        [Fact]
+        public void MalformedCommandsAndAPackageBeforeAnyPasswordLeaveTheServerAnswering()
+        {
+            byte[] data = { 1 };
+            Assert.Equal("5003", Protocol.Result(Protocol.Send(port, Protocol.Command3("dbdata", Protocol.Package(data), "127.0.0.1"))));
+            Assert.Empty(Protocol.Send(port, "BQ=="));
+            Assert.Empty(Protocol.Send(port, Protocol.Command3("dbdata", data, "127.0.0.1", new[] { Protocol.Md5(data)[0] })));
+            using (var client = new TcpClient { LingerState = new LingerOption(true, 0) })
+            {
+                client.Connect(IPAddress.Loopback, port);
+                client.GetStream().Write(data, 0, 1);
+                Thread.Sleep(200);
+            }
+            Thread.Sleep(200);
+
+            Assert.Equal(45, Protocol.Send(port, Protocol.Command1()).Length);
         }
 
         [Fact]
@@ -114,6 +155,21 @@ namespace Tests
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "ASDB.dat")));
             Assert.NotEqual("", xml.GetMasterSuccessDate());
             Assert.NotEmpty(Process.GetProcessesByName("cyretix300ope"));
+        }
+
+        [Fact]
+        public void ATwoFileSetWithNoUpdateDelayIsLoadedAndItsCsvFileCopied()
+        {
+            StartHost();
+            xml.SetXmlText("MainPCInfo/UpdateDelay", "0");
+            xml.SetXmlText("MainPCInfo/UpdateCsvSourceFile", "gtdb_csv.csv");
+            xml.SetXmlText("MainPCInfo/UpdateCsvDestinationDirectory", "csvdest");
+            byte[] csv = System.Text.Encoding.UTF8.GetBytes("a,b\n");
+            Protocol.Send(port, Protocol.Command2("127.0.0.1", Cipher(Password)));
+
+            Assert.Equal("0011", Protocol.Result(Protocol.Send(port, Protocol.Command3("dbdata", Protocol.Package(new byte[] { 1 }), "127.0.0.1", null, csv))));
+            TickUntil(() => xml.GetMasterSettingResult() == "0012");
+            Assert.Equal(csv, File.ReadAllBytes(Path.Combine(dir, "csvdest\\gtdb_csv.csv")));
         }
 
         [Fact]

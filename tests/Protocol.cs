@@ -19,9 +19,12 @@ namespace Tests
         public static string Command2(string senderIp, string passwordCipher) =>
             string.Join("?", B64(new byte[] { 3 }), Length(senderIp), senderIp, Length(passwordCipher), passwordCipher);
 
-        public static string Command3(string fileName, byte[] data, string senderIp, byte[] md5 = null) =>
-            string.Join("?", B64(new byte[] { 5 }), B64(BitConverter.GetBytes(1u)), fileName,
-                B64(BitConverter.GetBytes((uint)data.Length)), B64(data), B64(md5 ?? Md5(data)), Length(senderIp), senderIp);
+        static string FileFields(byte[] data, byte[] md5) =>
+            string.Join("?", B64(BitConverter.GetBytes((uint)data.Length)), B64(data), B64(md5 ?? Md5(data)));
+
+        public static string Command3(string fileName, byte[] data, string senderIp, byte[] md5 = null, byte[] csv = null) =>
+            string.Join("?", B64(new byte[] { 5 }), B64(BitConverter.GetBytes(csv == null ? 1u : 2u)), fileName, FileFields(data, md5)) +
+            (csv == null ? "" : "?" + FileFields(csv, null)) + "?" + Length(senderIp) + "?" + senderIp;
 
         public static byte[] Md5(byte[] data) =>
             new MD5CryptoServiceProvider().ComputeHash(Encoding.UTF8.GetBytes(BitConverter.ToString(data)));
@@ -49,23 +52,27 @@ namespace Tests
             return output.ToArray();
         }
 
-        /// <summary>Sends one line on a new connection and returns the agent's response.</summary>
-        public static byte[] Send(int port, string line)
+        /// <summary>Sends the lines one by one on a new connection and returns the agent's response to the last.</summary>
+        public static byte[] Send(int port, params string[] lines)
         {
             using (var client = new TcpClient())
             {
                 client.ReceiveTimeout = 10000;
                 client.Connect(IPAddress.Loopback, port);
                 NetworkStream stream = client.GetStream();
-                byte[] request = Encoding.UTF8.GetBytes(line + "\n");
-                stream.Write(request, 0, request.Length);
                 var response = new MemoryStream();
-                var buffer = new byte[256];
-                int read;
-                while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                foreach (string line in lines)
                 {
-                    response.Write(buffer, 0, read);
-                    if (!stream.DataAvailable) break;
+                    byte[] request = Encoding.UTF8.GetBytes(line + "\n");
+                    stream.Write(request, 0, request.Length);
+                    response = new MemoryStream();
+                    var buffer = new byte[256];
+                    int read;
+                    while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                    {
+                        response.Write(buffer, 0, read);
+                        if (!stream.DataAvailable) break;
+                    }
                 }
                 return response.ToArray();
             }

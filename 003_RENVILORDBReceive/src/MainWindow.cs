@@ -652,7 +652,6 @@ namespace RENVILOR_DB_Receive
                     {
                         dbUpdateFlagS = false;
                     }
-                    dbUpdateFlagS = false;
                     // 制御フラグの初期化
                     panaResult1 = 0;
                     byte[] buffer = new byte[4096];
@@ -698,8 +697,9 @@ namespace RENVILOR_DB_Receive
                     // データベースの取り込み終了
                     dbUpdateFlagP = false;
                 }
-                catch
+                catch (Exception ex)
                 {
+                    m_logCtrl.WriteLog(m_langFile.GetSentence((int)WordId.logDBReplaceFailure) + " : " + ex.Message, LogCtrl.LogLevel.debug, "-", "-", "-");
                     panaResult1 = 0;
                     dbUpdateFlagP = false;
                 }
@@ -858,7 +858,7 @@ namespace RENVILOR_DB_Receive
                 if (dbUpdateFlag1 == false && dbUpdateFlag2 == false && dbUpdateFlag0 == true)
                 {
                     waitCounter = waitCounter - 1;
-                    if (waitCounter == 0)
+                    if (waitCounter <= 0)
                     {
                         updateDBData2();
                         waitCounter = 50;
@@ -1345,6 +1345,7 @@ namespace RENVILOR_DB_Receive
                     cyretixPath = Path.Combine(workingDir, "cyretix300ope.exe");
                 }
 
+                int launchCount = 0;
                 while (true)
                 {
                     ProcessStartInfo psi = new ProcessStartInfo();
@@ -1353,12 +1354,17 @@ namespace RENVILOR_DB_Receive
                     psi.WorkingDirectory = workingDir;
 
                     // 外部アプリケーションを起動する
-                    Process.Start(psi);
+                    Process.Start(psi)?.Dispose();
                     // CYRETIX300統合機を起動するまで5秒待つ
                     Thread.Sleep(5000);
                     if (Process.GetProcessesByName("cyretix300ope").Length != 0)
                     {
                         break;
+                    }
+                    // 3回起動しても見つからなければ起動失敗
+                    if (++launchCount == 3)
+                    {
+                        throw new InvalidOperationException("cyretix300ope");
                     }
                 }
 

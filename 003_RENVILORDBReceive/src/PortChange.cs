@@ -296,7 +296,7 @@ namespace RENVILOR_DB_Receive
                                 this.portNo = tmpPortNo;
                                 // Closes explicitly only when the port actually changes;
                                 // portSetButton also has DialogResult.OK, so the form closes with
-                                // OK on the other paths too.
+                                // OK on the unchanged paths too; an error keeps it open.
                                 this.Close();
                             }
                             else
@@ -336,6 +336,7 @@ namespace RENVILOR_DB_Receive
                 // the rejected text.
                 this.portNoTextBox.Text = this.oldPortNo.ToString();
                 this.portNo = this.oldPortNo;
+                this.DialogResult = DialogResult.None;
             }
         }
 

@@ -111,13 +111,14 @@ namespace RENVILOR_DB_Receive
             // LOGCTRLオブジェクトの作成
             try
             {
-                // A failure here is only reported; logCtrl stays null and the later setLogLevel
-                // call would then throw.
+                // A failure here is reported and ends the app, as the later setLogLevel call needs
+                // logCtrl.
                 logCtrl = new LogCtrl();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                System.Environment.Exit(0);
             }
 
             // 画面文言取得オブジェクトの作成
@@ -165,8 +166,8 @@ namespace RENVILOR_DB_Receive
             // ログの出力レベル設定
             logCtrl.setLogLevel(xmlCtrl);
 
-            // Registered before the mutex exists; exitHandler closes mutexObject, so an exit
-            // before the mutex is created would hit a null field.
+            // Registered before the mutex exists; exitHandler closes mutexObject only once it
+            // has been created.
             Application.ApplicationExit += new EventHandler(exitHandler);
 
             OperatingSystem os = System.Environment.OSVersion;
@@ -347,7 +348,7 @@ namespace RENVILOR_DB_Receive
         public static void exitHandler(object sender, System.EventArgs e)
         {
             // Closing the handle before exiting lets a new copy start immediately.
-            mutexObject.Close();
+            mutexObject?.Close();
             System.Environment.Exit(0);
         }
     }

@@ -400,6 +400,7 @@ namespace RENVILOR_DB_Receive
                         }
                         //クライアントからのTCP接続要求を受け入れる
                         tcp = listener.AcceptTcpClient();
+                        receiveEnd = false;
                         //--<v1.11>--<2021/1/20>--
                         status = StatusUpdate(pcStatus.executing, (pcStatus)0);
                         //--</v1.11>--<2021/1/20>--
@@ -411,7 +412,14 @@ namespace RENVILOR_DB_Receive
                         //バッファに受信データ格納
                         do
                         {
-                            string read_buf = serverReader.ReadLine();
+                            string read_buf = null;
+                            try
+                            {
+                                read_buf = serverReader.ReadLine();
+                            }
+                            catch (IOException)
+                            {
+                            }
                             if (read_buf == null)
                             {
                                 receiveEnd = true;          //コマンド１受信終了フラグ
@@ -440,7 +448,7 @@ namespace RENVILOR_DB_Receive
                                     m_xmlCtrl.SetMasterStartDate(startDateTime.ToString("yyMMddHHmm"));
                                     comBuf = Convert.FromBase64String(commandBuffers[1]);
                                     fileCount = BitConverter.ToUInt32(comBuf, 0);
-                                    tgDirectory = commandBuffers[2];
+                                    tgDirectory = Path.GetFileName(commandBuffers[2]);
                                     m_xmlCtrl.SetMasterDLFileName(tgDirectory);
                                     comBuf = Convert.FromBase64String(commandBuffers[3]);
                                     readByteLength = BitConverter.ToUInt32(comBuf, 0);
@@ -501,7 +509,7 @@ namespace RENVILOR_DB_Receive
                                         lengthValue = false;
                                     }
                                     //読み込んだファイルのチェック
-                                    if (lengthValue && checkValue != false && (masterIpAdrs.ToString() == checkIpAdrs.ToString()))
+                                    if (lengthValue && checkValue != false && (masterIpAdrs?.ToString() == checkIpAdrs.ToString()))
                                     {
                                         //フォルダ作成
                                         string createDir = m_xmlCtrl.GetMasterParentDLDirectoryName();
@@ -570,6 +578,7 @@ namespace RENVILOR_DB_Receive
                                         {
                                             errCode = "5016";       //DLログインパスワード不正
                                             receiveEnd = true;      //コマンド１受信終了フラグ
+                                            masterIpAdrs = null;    //認証失敗のアドレスは残さない
                                             StatusUpdate(pcStatus.dbSetAEnd, pcStatus.statusReq2);
                                             endDateTime = DateTime.Now;
                                             m_xmlCtrl.SetMasterEndDate(endDateTime.ToString("yyMMddHHmm"));
@@ -582,6 +591,7 @@ namespace RENVILOR_DB_Receive
                                         {
                                             errCode = "5016";       //DLログインパスワード不正
                                             receiveEnd = true;      //コマンド１受信終了フラグ
+                                            masterIpAdrs = null;    //認証失敗のアドレスは残さない
                                             StatusUpdate(pcStatus.dbSetAEnd, pcStatus.statusReq2);
                                             endDateTime = DateTime.Now;
                                             m_xmlCtrl.SetMasterEndDate(endDateTime.ToString("yyMMddHHmm"));
@@ -705,7 +715,7 @@ namespace RENVILOR_DB_Receive
                                     receiveEnd = true;          //コマンド１受信終了フラグ
                                 }
                             }
-                            catch (FormatException)
+                            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is IOException)
                             {
                                 receiveEnd = true;              //コマンド１受信終了フラグ
                                 break;
