@@ -116,6 +116,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ClientClosesBeforeItConnectsAndEndsWithAnErrorWhenTheFileIsGone()
+        {
+            Byte[] response1 = { 3 }, response2 = new Byte[1];
+            var client = new Client(new LogCtrl(), words, xml, IPAddress.Loopback, agentXml.GetMasterPort(), ref response1, ref response2);
+            Assert.True(client.CloseClient());
+
+            client.StartClient(ref response1, ref response2, Path.Combine(dir, "gone.bak"), "");
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (client.execStatus && DateTime.Now < end) System.Threading.Thread.Sleep(50);
+            Assert.False(client.execStatus);
+            Assert.True(client.responseError);
+        }
+
+        [Fact]
         public void SettingSyncWithoutASubPCOrAFileGivesItsMessageAndSendsNothing()
         {
             Assert.Equal(new[] { words.GetSentence(5000008) + " " }, Sync(""));

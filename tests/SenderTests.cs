@@ -2,6 +2,7 @@ extern alias sender;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using sender::ZenviNia;
@@ -166,7 +167,9 @@ namespace Tests
         [InlineData("PC1", "127.0.0.3", "20000", 4000014)]
         [InlineData("PC2", "127.0.0.300", "20000", 4000015)]
         [InlineData("PC2", "127.0.0.2", "20000", 4000016)]
+        [InlineData("PC2", "127.0.0.12345678901", "20000", 4000015)]
         [InlineData("PC2", "127.0.0.3", "70000", 8000005)]
+        [InlineData("PC2", "127.0.0.3", "123456789012", 8000005)]
         public void SubPCSettingRejectsBadInputWithItsMessage(string name, string address, string port, int messageId)
         {
             using var dialog = new PCSetting(log, words, xml);
@@ -179,6 +182,14 @@ namespace Tests
             });
             Assert.Equal(new[] { words.GetSentence(messageId) }, messages);
             Assert.Equal(1, Ui.Get<int>(dialog, "subPCCount"));
+        }
+
+        [Fact]
+        public void SubPCSettingTakesAHostNameThatResolves()
+        {
+            using var dialog = new PCSetting(log, words, xml);
+            Assert.Equal(0, Ui.CountMessageBoxes(() => Register(dialog, "addSettingButton_Click", "PC1", "localhost", "20000")));
+            Assert.Equal(Dns.GetHostEntry("localhost").HostName, Ui.Get<ListView>(dialog, "pcListView").Items[0].SubItems[2].Text);
         }
 
         [Fact]
@@ -255,6 +266,47 @@ namespace Tests
             });
             Assert.Empty(errors);
             Assert.Equal(new[] { "agentAPLSetting", "updateConfirmation" }, shown);
+        }
+
+        /// <summary>Hands a TextBoxExt the keyboard's character messages and its copy request.</summary>
+        class KeyBox : TextBoxExt
+        {
+            public void Type(string text)
+            {
+                foreach (char c in text)
+                {
+                    Message m = Message.Create(Handle, 0x0102, (IntPtr)c, IntPtr.Zero);
+                    WndProc(ref m);
+                }
+            }
+
+            public void Copy() => OnCopy();
+        }
+
+        [Fact]
+        public void TextBoxExtTakesSymbolsInAnyMode()
+        {
+            using var any = new KeyBox();
+            any.Type("a -.");
+            Assert.Equal("a -.", any.Text);
+        }
+
+        [Fact]
+        public void TextBoxExtCopiesNothingFromAPasswordBox()
+        {
+            Clipboard.SetText("before");
+            using var box = new KeyBox { UseSystemPasswordChar = true, Text = Password };
+            box.SelectAll();
+            box.Copy();
+            Assert.Equal("before", Clipboard.GetText());
+        }
+
+        [Fact]
+        public void DeviceAccessNamesTakeLettersDigitsAndTheSymbolSetOnly()
+        {
+            var check = new CheckParam();
+            Assert.True((bool)Ui.Call(check, "CheckDeviceAccessUserName", "user01"));
+            Assert.False((bool)Ui.Call(check, "CheckDeviceAccessUserName", "\u00fcser!"));
         }
 
         [Fact]

@@ -469,19 +469,17 @@ namespace ZenviNia
 
             try
             {
-                // This starts as false, and it becomes true as soon as any single character
-                // belongs to the symbol set. "abc" fails and "a!c" passes. Other characters are
-                // not checked at all.
-                bRet = false;
+                // Every character must be an ASCII letter, a digit or one of the symbol set.
+                // "abc" and "a!c" pass, while "aé!" fails.
                 int iRetIndex = 0;
                 foreach (char targetChar in userName)
                 {
-                    //入力許容記号を含んでいるか探す
+                    //入力許容記号か英数字か調べる
                     iRetIndex = ValidSpecialStringsDeviceAccessUserName.IndexOf(targetChar);
-                    if (0 <= iRetIndex)
+                    if (0 > iRetIndex && !IsAlphaLargeCheck(targetChar) && !IsAlphaSmallCheck(targetChar) && !IsNumericCheck(targetChar))
                     {
-                        //入力許容記号が出てきたらそこで終了
-                        bRet = true;
+                        //許容外の文字が出てきたらそこで終了
+                        bRet = false;
                         break;
                     }
                 }

@@ -292,7 +292,7 @@ namespace ZenviNia
         /// <returns></returns>
         public bool CloseClient()
         {
-            if (client.Client == null)
+            if (client != null && client.Client == null)
             {
                 client.Close();
                 return true;
@@ -502,7 +502,7 @@ namespace ZenviNia
                             responseError = true;
                         }
                         ms.Write(resBytes, 0, bytesize);
-                    } while (ns.DataAvailable);
+                    } while (bytesize > 0 && (ns.DataAvailable || ms.Length < (rec_response1[0] == command3 ? resp3_size : resp1_size)));
                     if (!responseError)
                     {
                         // 配列に格納する
@@ -563,6 +563,10 @@ namespace ZenviNia
             catch (SocketException expacetion)
             {
                 MessageBox.Show(expacetion.Message, "Client");
+            }
+            catch (IOException)
+            {
+                responseError = true;
             }
             finally
             {

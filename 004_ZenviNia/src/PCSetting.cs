@@ -1025,10 +1025,10 @@ namespace ZenviNia
             // octet can add to addrStatus.
             if (ipValueFlag == true || (ipValueFlag == false && addrStatus != 0))
             {
-                if (scriptCnt == 3 && !string.IsNullOrWhiteSpace(hostStrBuf))
+                if (scriptCnt == 3 && !string.IsNullOrWhiteSpace(hostStrBuf) && hostStrBuf.Length <= 3)
                 {               // データは「ドット数の数値」の形式
-                    // The last octet is parsed without a digit-count check. More than three digits
-                    // in the last octet get no length check here.
+                    // Like the other octets, the last one has at most three digits, so Int32.Parse
+                    // cannot overflow.
                     if (Int32.Parse(hostStrBuf) < 255)
                     {               // 255未満の数値であれば、IPアドレス
                         ipAddrFlag = true;
@@ -1050,10 +1050,9 @@ namespace ZenviNia
                 }
             }
 
-            // The domain-name path is entered only when addrStatus is above 4. The IPv4 scan
-            // counts at most four octets of 255, so this path is reached only in cases the shown
-            // code does not produce.
-            if (!ipValueFlag && hostNameTextBox.Text.Length < 127 && addrStatus > 4)
+            // The domain-name path is entered when the text is no IPv4 address and has no octet of
+            // 255, so a broadcast address is not taken as a host name.
+            if (!ipValueFlag && hostNameTextBox.Text.Length < 127 && addrStatus == 0)
             {
                 ipValueFlag = true;
                 hostStrBuf = "";
@@ -1137,7 +1136,7 @@ namespace ZenviNia
             {                               // 範囲外の入力受付チェック
                 // The valid range is 1 to 65535. Leading zeros pass, so "050000" is read as 50000
                 // and saved as 50000.
-                if ((Int32.Parse(portNoTextBox.Text) == 0) || (Int32.Parse(portNoTextBox.Text) > 65535))
+                if (!Int32.TryParse(portNoTextBox.Text, out int portValue) || (portValue == 0) || (portValue > 65535))
                 {
                     portNoCheck = false;
                 }
@@ -1320,6 +1319,7 @@ namespace ZenviNia
                             // selected, that handler resets the fields and sets changeIndex to -1.
                             ListView.SelectedListViewItemCollection selRows = pcListView.SelectedItems;
                             selRows.Clear();
+                            changeIndex = -1;
 
                             return;
                         }

@@ -277,17 +277,16 @@ namespace ZenviNia
                     int cutPasteChar = availableChars - clipboardText.Length;
 
                     // The clipboard text is longer than the free space, so it is cut to the first
-                    // availableChars characters. With MaxLength 0 this count can be negative or
-                    // very large.
+                    // availableChars characters, or to none when the text already exceeds MaxLength.
                     if (0 > cutPasteChar)
                     {
                         //テキストボックスの入力文字数 < ペーストした文字数 になってしまう場合
-                        sText = Clipboard.GetText().Substring(0, availableChars);
+                        sText = clipboardText.Substring(0, Math.Max(availableChars, 0));
                     }
                     else
                     {
                         // In Any mode the text is pasted unfiltered; only its length is limited.
-                        sText = Clipboard.GetText();
+                        sText = clipboardText;
                     }
                 }
                 else
@@ -305,8 +304,8 @@ namespace ZenviNia
                             break;
                         }
                         //もし，制限モードon かつ 有効文字列ならば || 制限モードoff かつ 無効モードならば
-                        if ((this.m_limitedMode && this.IsValidChar(clipboardText[index]))
-                            || (!this.m_limitedMode && !this.IsValidChar(clipboardText[index])))
+                        if ((this.m_limitedMode && this.IsValidChar(clipboardText[index], true))
+                            || (!this.m_limitedMode && !this.IsValidChar(clipboardText[index], true)))
                         {
                             sb.Append(clipboardText[index]);
                         }
@@ -345,8 +344,9 @@ namespace ZenviNia
         {
             try
             {
-                // With nothing selected the clipboard is left as it was, not cleared.
-                if (0 == this.SelectedText.Length)
+                // With nothing selected, or in a password box, the clipboard is left as it was, not
+                // cleared.
+                if (0 == this.SelectedText.Length || this.UseSystemPasswordChar)
                 {
                     return;
                 }
@@ -376,8 +376,9 @@ namespace ZenviNia
         /// 文字が有効であるかを判定する
         /// </summary>
         /// <param name="characterCode"></param>
+        /// <param name="isPaste">true for pasted text, where a held Shift key does not change the character</param>
         /// <returns></returns>
-        protected Boolean IsValidChar(char characterCode)
+        protected Boolean IsValidChar(char characterCode, bool isPaste = false)
         {
             //判定用の初期フラグ
             Boolean IsValidChar = false;
@@ -385,10 +386,17 @@ namespace ZenviNia
             Boolean IsShiftOn = false;
             
             //現在キーボードでShiftキーが押されているかをチェック
-            if (Keys.Shift == (Control.ModifierKeys & Keys.Shift))
+            if (!isPaste && Keys.Shift == (Control.ModifierKeys & Keys.Shift))
             {
-                // Read at call time, so a paste made while Shift is held also rejects digits.
+                // Read at call time for typed keys only, so a paste with Shift+Insert keeps digits.
                 IsShiftOn = true;
+            }
+
+            //すべての入力を可とするモードなら
+            if (((int)TextBoxExt.InputModes.Any) == (Int32)((int)TextBoxExt.InputModes.Any & this.m_inputMode))
+            {
+                // As in OnPaste, Any mode accepts every character, symbols included.
+                return true;
             }
 
             //アルファベットの入力が可なら
@@ -579,7 +587,8 @@ namespace ZenviNia
             // symbols as kanji input, so Kanji mode also accepts full-width letters and digits.
             if ((('①' <= chr) && ('⑳' >= chr)) ||           //丸数字
                 (('\u3000' <= chr) && ('\u301F' >= chr)) ||   //CJKの記号及び句読点
-                (('一' <= chr) && ('\uFA2D' >= chr)) ||       //漢字
+                (('一' <= chr) && ('\u9FFF' >= chr)) ||       //漢字
+                (('\uF900' <= chr) && ('\uFA2D' >= chr)) ||  //CJK互換漢字
                 (('！' <= chr) && ('～' >= chr)) ||           //全角英数記号
                 (('\uFFE0' <= chr) && ('\uFFE5' >= chr))      //全角記号
                 )
@@ -673,8 +682,9 @@ namespace ZenviNia
                                         {
                                             if ((144 != (UInt16)m.WParam) || isHoldingShift)
                                             {
-                                                // Code 16 skips the check even when Shift is held.
-                                                if (16 != (UInt16)m.WParam)
+                                                // Code 16 and control characters (Ctrl+X, Ctrl+A, Ctrl+Z,
+                                                // Enter) skip the check even when Shift is held.
+                                                if (16 != (UInt16)m.WParam && !Char.IsControl((char)m.WParam))
                                                 {
                                                     //なんかしらの文字が押されたようだ
                                                     this.m_validKey = this.IsValidChar((char)m.WParam);

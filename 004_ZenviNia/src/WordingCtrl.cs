@@ -72,12 +72,14 @@ namespace ZenviNia
             line = m_strReader.ReadLine();
             if (line == null)
             {
+                m_strReader.Close();
                 throw new LanguageFileFormatException();
             }
             m_langList = new List<string>(line.Split(tab.ToCharArray()));
 
             if (m_langList[0] != "Number")
             {
+                m_strReader.Close();
                 throw new LanguageFileFormatException();
             }
 
@@ -90,6 +92,7 @@ namespace ZenviNia
             }
             if (languageIndex == 0)
             {
+                m_strReader.Close();
                 throw new LanguageFileFormatException();
             }
 
@@ -108,6 +111,7 @@ namespace ZenviNia
                 }
                 catch (Exception e)
                 {
+                    m_strReader.Close();
                     throw new LanguageFileFormatException(e.StackTrace + "Row:" + row + ",column:" + (languageIndex + 1));
                 }
             }

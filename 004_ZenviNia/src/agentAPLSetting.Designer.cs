@@ -225,6 +225,7 @@ namespace ZenviNia
 		{
 			updateConfirmation dlg  = new updateConfirmation(m_logCtrl, m_langFile, m_xmlCtrl);
 			dlg.ShowDialog(this);
+			dlg.Dispose();
 			return;
 		}
 
