@@ -8,14 +8,14 @@ set -eu
 here=$(cd "$(dirname "$0")" && pwd)
 bin=bin/Debug/net48
 x86='C:\Program Files (x86)\Lorvolin'
-agent="$here/003_RENVILORDBReceive/$bin"
+agent="$here/RENVILOR_DB_Receive/$bin"
 dotnet build "$here/RENVILOR.sln" -v q -nologo >/dev/null
 
 # lays out run/NAME from a build folder; data files are copied only where none are there yet
 layout() {
   mkdir -p "$here/run/$1"; cd "$here/run/$1"
   cp -p "$2"/*.exe "$2"/*.dll "$2"/*.config "$2"/LoadDBExec . 2>/dev/null || true
-  cp -n "$here/004_ZenviNia/data/Language.csv" "$x86\\renvilor_Sync\\Language.csv"
+  cp -n "$here/ZenviNia/data/Language.csv" "$x86\\renvilor_Sync\\Language.csv"
 }
 
 display() {
@@ -31,7 +31,7 @@ case "${1:-}" in
   agent)
     layout agent "$agent"
     xml="$x86\\RENVILOR_Agent\\RENVILOR_Agent.xml"
-    cp -n "$here/003_RENVILORDBReceive/data/RENVILOR_Agent.xml" "$xml"
+    cp -n "$here/RENVILOR_DB_Receive/data/RENVILOR_Agent.xml" "$xml"
     # the host application stand-in lives in the run folder; the agent starts it again from there
     cp -p "$here/stubs/cyretix300ope/$bin/bundle/cyretix300ope.exe" .
     perl -0pi -e "s|<ApplicationProgramDirectory>\\s*</ApplicationProgramDirectory>|<ApplicationProgramDirectory>$PWD</ApplicationProgramDirectory>|" "$xml"
@@ -39,9 +39,9 @@ case "${1:-}" in
     pgrep -f 'cyretix300ope[.]exe' >/dev/null || { ip netns exec renvilor ./cyretix300ope.exe & }
     exec ip netns exec renvilor mono RENVILOR_DB_Receive.exe ;;
   sender)
-    layout sender "$here/004_ZenviNia/$bin"
+    layout sender "$here/ZenviNia/$bin"
     for f in RENVILOR_Sync.xml RENVILOR_SubPC.xml; do
-      cp -n "$here/004_ZenviNia/data/$f" "$x86\\renvilor_Sync\\$f"
+      cp -n "$here/ZenviNia/data/$f" "$x86\\renvilor_Sync\\$f"
     done
     display
     exec ip netns exec renvilor mono ZenviNia.exe ;;

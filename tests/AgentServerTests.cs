@@ -24,7 +24,7 @@ namespace Tests
 
         public AgentServerTests()
         {
-            dir = Ui.NewRunFolder(("003_RENVILORDBReceive/data/RENVILOR_Agent.xml", @"C:\Program Files (x86)\Lorvolin\RENVILOR_Agent\RENVILOR_Agent.xml"));
+            dir = Ui.NewRunFolder(("RENVILOR_DB_Receive/data/RENVILOR_Agent.xml", @"C:\Program Files (x86)\Lorvolin\RENVILOR_Agent\RENVILOR_Agent.xml"));
             File.Copy(Path.Combine(Ui.Root, "stubs", "cyretix300ope", "bin", "Debug", "net48", "bundle", "cyretix300ope.exe"), Path.Combine(dir, "cyretix300ope.exe"));
             bool exist = true;
             words = new WordingCtrl(ref exist);

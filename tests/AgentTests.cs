@@ -19,7 +19,7 @@ namespace Tests
 
         public AgentTests()
         {
-            dir = Ui.NewRunFolder(("003_RENVILORDBReceive/data/RENVILOR_Agent.xml", @"C:\Program Files (x86)\Lorvolin\RENVILOR_Agent\RENVILOR_Agent.xml"));
+            dir = Ui.NewRunFolder(("RENVILOR_DB_Receive/data/RENVILOR_Agent.xml", @"C:\Program Files (x86)\Lorvolin\RENVILOR_Agent\RENVILOR_Agent.xml"));
             bool exist = true;
             words = new WordingCtrl(ref exist);
             words.SelectLanguage("Japanese");

@@ -25,9 +25,9 @@ namespace Tests
         public ClientTests()
         {
             dir = Ui.NewRunFolder(
-                ("003_RENVILORDBReceive/data/RENVILOR_Agent.xml", @"C:\Program Files (x86)\Lorvolin\RENVILOR_Agent\RENVILOR_Agent.xml"),
-                ("004_ZenviNia/data/RENVILOR_Sync.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_Sync.xml"),
-                ("004_ZenviNia/data/RENVILOR_SubPC.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_SubPC.xml"));
+                ("RENVILOR_DB_Receive/data/RENVILOR_Agent.xml", @"C:\Program Files (x86)\Lorvolin\RENVILOR_Agent\RENVILOR_Agent.xml"),
+                ("ZenviNia/data/RENVILOR_Sync.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_Sync.xml"),
+                ("ZenviNia/data/RENVILOR_SubPC.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_SubPC.xml"));
             bool exist = true;
             var agentWords = new agent::ZenviNia.WordingCtrl(ref exist);
             agentWords.SelectLanguage("Japanese");

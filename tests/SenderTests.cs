@@ -32,8 +32,8 @@ namespace Tests
         internal static string NewSenderFolder()
         {
             return Ui.NewRunFolder(
-                ("004_ZenviNia/data/RENVILOR_Sync.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_Sync.xml"),
-                ("004_ZenviNia/data/RENVILOR_SubPC.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_SubPC.xml"));
+                ("ZenviNia/data/RENVILOR_Sync.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_Sync.xml"),
+                ("ZenviNia/data/RENVILOR_SubPC.xml", @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_SubPC.xml"));
         }
 
         void StoreAccount()

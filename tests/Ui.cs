@@ -72,7 +72,7 @@ namespace Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "renvilor-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            File.Copy(Path.Combine(Root, "004_ZenviNia", "data", "Language.csv"), Path.Combine(dir, @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\Language.csv"));
+            File.Copy(Path.Combine(Root, "ZenviNia", "data", "Language.csv"), Path.Combine(dir, @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\Language.csv"));
             foreach (var file in files)
             {
                 File.Copy(Path.Combine(Root, file.source), Path.Combine(dir, file.name));
