@@ -1147,14 +1147,14 @@ namespace RENVILOR_DB_Receive
                         else
                         {
                             // IPv4アドレスが見つかった場合
-                            bIpAddress = (byte[])ips[i].Address.GetAddressBytes();
+                            bIpAddress = ips[i].Address.GetAddressBytes();
                             if (null != bIpAddress)
                             {
                                 // IPアドレスをintで取得
-                                int ipv4Address = (((int)bIpAddress[3]) << 24)
-                                        | (((int)bIpAddress[2]) << 16)
-                                        | (((int)bIpAddress[1]) << 8)
-                                        | (((int)bIpAddress[0]));
+                                int ipv4Address = (bIpAddress[3] << 24)
+                                        | (bIpAddress[2] << 16)
+                                        | (bIpAddress[1] << 8)
+                                        | (bIpAddress[0]);
 
                                 // IPv4アドレスを IP_ADDRESSで取得
                                 ip = IPAddress.Parse(bIpAddress[0] + "." + bIpAddress[1] + "." + bIpAddress[2] + "." + bIpAddress[3]);
@@ -1164,12 +1164,12 @@ namespace RENVILOR_DB_Receive
 
                                 if (null != subnetMask)
                                 {
-                                    bSubnetMask = (byte[])subnetMask.GetAddressBytes();
+                                    bSubnetMask = subnetMask.GetAddressBytes();
 
-                                    int subnetMaskValue = (((int)bSubnetMask[3]) << 24)
-                                            | (((int)bSubnetMask[2]) << 16)
-                                            | (((int)bSubnetMask[1]) << 8)
-                                        | (((int)bSubnetMask[0]));
+                                    int subnetMaskValue = (bSubnetMask[3] << 24)
+                                            | (bSubnetMask[2] << 16)
+                                            | (bSubnetMask[1] << 8)
+                                        | (bSubnetMask[0]);
 
                                     gateways = ipProps.GatewayAddresses;
                                     if (null != gateways)
@@ -1179,10 +1179,10 @@ namespace RENVILOR_DB_Receive
                                         if (0 < gateways.Count)
                                         {
                                             bIpAddress = (byte[])gateways[0].Address.GetAddressBytes().Clone();
-                                            gateway = ((int)bIpAddress[3] << 24)
-                                                | (((int)bIpAddress[2]) << 16)
-                                                | (((int)bIpAddress[1]) << 8)
-                                                | (((int)bIpAddress[0]));
+                                            gateway = (bIpAddress[3] << 24)
+                                                | (bIpAddress[2] << 16)
+                                                | (bIpAddress[1] << 8)
+                                                | (bIpAddress[0]);
                                         }
 
                                         pInterfaceInfoArry[arrayCount] = new NetworkInterfaceInfo(

@@ -329,39 +329,39 @@ namespace RENVILOR_DB_Receive
             m_pcStatus |= setStatus;
             m_pcStatus &= ~resetStatus;
             //--</v1.11>--<2021/1/20>--
-            if ((m_pcStatus & pcStatus.appExec) == (pcStatus)pcStatus.appExec)
+            if ((m_pcStatus & pcStatus.appExec) == pcStatus.appExec)
             {
                 status = 0x0001;     //装置アプリ起動状態
             }
-            if ((m_pcStatus & pcStatus.statusReq1) == (pcStatus)pcStatus.statusReq1)
+            if ((m_pcStatus & pcStatus.statusReq1) == pcStatus.statusReq1)
             {
                 status += 0x0010;       //状態要求１フラグ
             }
-            if ((m_pcStatus & pcStatus.statusReq2) == (pcStatus)pcStatus.statusReq2)
+            if ((m_pcStatus & pcStatus.statusReq2) == pcStatus.statusReq2)
             {
                 status += 0x0020;       //状態要求２フラグ
             }
-            if ((m_pcStatus & pcStatus.dbSetting) == (pcStatus)pcStatus.dbSetting)
+            if ((m_pcStatus & pcStatus.dbSetting) == pcStatus.dbSetting)
             {
                 status += 0x0040;       //ツール 設定同期要求受信
             }
-            if ((m_pcStatus & pcStatus.dbSetExec) == (pcStatus)pcStatus.dbSetExec)
+            if ((m_pcStatus & pcStatus.dbSetExec) == pcStatus.dbSetExec)
             {
                 status += 0x0100;       //ツール データベース反映 
             }
-            if ((m_pcStatus & pcStatus.dbSetNEnd) == (pcStatus)pcStatus.dbSetNEnd)
+            if ((m_pcStatus & pcStatus.dbSetNEnd) == pcStatus.dbSetNEnd)
             {
                 status += 0x0200;       //ツール データベース異常終了
             }
-            if ((m_pcStatus & pcStatus.dbSetAEnd) == (pcStatus)pcStatus.dbSetAEnd)
+            if ((m_pcStatus & pcStatus.dbSetAEnd) == pcStatus.dbSetAEnd)
             {
                 status += 0x0400;       //ツール データベース正常終了
             }
-            if ((m_pcStatus & pcStatus.executing) == (pcStatus)pcStatus.executing)
+            if ((m_pcStatus & pcStatus.executing) == pcStatus.executing)
             {
                 status += 0x4000;       //ツール 実行中
             }
-            if ((m_pcStatus & pcStatus.busy) == (pcStatus)pcStatus.busy)
+            if ((m_pcStatus & pcStatus.busy) == pcStatus.busy)
             {
                 status += 0x8000;       //ツール ビジー
             }
@@ -543,7 +543,7 @@ namespace RENVILOR_DB_Receive
                                         m_xmlCtrl.SetMasterDLDirectoryName(m_xmlCtrl.GetMasterCheckDLDirectoryName());
                                         errCode = "0011";
                                         //--<v1.11>--<2021/1/20>--
-                                        StatusUpdate((pcStatus)(pcStatus.dbSetting), pcStatus.statusReq2);
+                                        StatusUpdate(pcStatus.dbSetting, pcStatus.statusReq2);
                                         //--</v1.11>--<2021/1/20>--
                                     }
                                     else
@@ -631,7 +631,7 @@ namespace RENVILOR_DB_Receive
                                         status = StatusUpdate(pcStatus.statusReq2, reset);
                                         if (errCode == "5001" || errCode == "5015" || errCode == "5016")
                                         {
-                                            status = StatusUpdate((pcStatus)(pcStatus.dbSetAEnd), (pcStatus)0);
+                                            status = StatusUpdate(pcStatus.dbSetAEnd, (pcStatus)0);
                                         }
                                         msg = m_langFile.GetSentence((int)WordId.preSetStatusInfoSend);
                                     }
@@ -701,7 +701,7 @@ namespace RENVILOR_DB_Receive
                                     buffer[0] = response3;
                                     wIndex = 1;
                                     //--<v1.11>--<2021/1/20>--
-                                    status = StatusUpdate((pcStatus)(pcStatus.dbSetting), pcStatus.statusReq2);
+                                    status = StatusUpdate(pcStatus.dbSetting, pcStatus.statusReq2);
                                     //--</v1.11>--<2021/1/20>--
                                     comBuf = BitConverter.GetBytes(status);
                                     comBuf.CopyTo(buffer, wIndex);

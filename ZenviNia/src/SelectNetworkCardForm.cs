@@ -174,9 +174,9 @@ namespace ZenviNia
             String ret4;
             String ret5;
 
-            ret1 = ((int)(nIp & 0xff)).ToString();
-            ret2 = ((int)((nIp & 0xff00) >> 8)).ToString();
-            ret3 = ((int)((nIp & 0xff0000) >> 16)).ToString();
+            ret1 = (nIp & 0xff).ToString();
+            ret2 = ((nIp & 0xff00) >> 8).ToString();
+            ret3 = ((nIp & 0xff0000) >> 16).ToString();
             // 0xff000000 is a uint constant, so the expression is done as long and the top byte
             // comes out as 0–255 without sign extension.
             ret4 = ((int)((nIp & 0xff000000) >> 24)).ToString();

@@ -146,8 +146,8 @@ namespace ZenviNia
             if (m_limitedMode)
             {
                 //漢字入力かKana入力なら
-                if ((((int)TextBoxExt.InputModes.Kanji) == (Int32)((int)TextBoxExt.InputModes.Kanji & this.m_inputMode)) ||
-                    (((int)TextBoxExt.InputModes.KanaHalf) == (Int32)((int)TextBoxExt.InputModes.KanaHalf & this.m_inputMode)))
+                if ((((int)TextBoxExt.InputModes.Kanji) == ((int)TextBoxExt.InputModes.Kanji & this.m_inputMode)) ||
+                    (((int)TextBoxExt.InputModes.KanaHalf) == ((int)TextBoxExt.InputModes.KanaHalf & this.m_inputMode)))
                 {
                     //通常のキーボードモードなら
                     this.ImeMode = ImeMode.NoControl;
@@ -162,8 +162,8 @@ namespace ZenviNia
             {
                 // With limiting off the IME is disabled only when both Kanji and KanaHalf are set,
                 // the reverse of the limited branch, which enables the IME when either one is set.
-                if ((((int)TextBoxExt.InputModes.Kanji) == (Int32)((int)TextBoxExt.InputModes.Kanji & this.m_inputMode)) &&
-                    (((int)TextBoxExt.InputModes.KanaHalf) == (Int32)((int)TextBoxExt.InputModes.KanaHalf & this.m_inputMode)))
+                if ((((int)TextBoxExt.InputModes.Kanji) == ((int)TextBoxExt.InputModes.Kanji & this.m_inputMode)) &&
+                    (((int)TextBoxExt.InputModes.KanaHalf) == ((int)TextBoxExt.InputModes.KanaHalf & this.m_inputMode)))
                 {
                     //半角入力固定
                     this.ImeMode = ImeMode.Disable;
@@ -271,7 +271,7 @@ namespace ZenviNia
                 this.m_validKey = true;
                 
                 //すべての入力を可とするモードなら
-                if (((int)TextBoxExt.InputModes.Any) == (Int32)((int)TextBoxExt.InputModes.Any & this.m_inputMode))
+                if (((int)TextBoxExt.InputModes.Any) == ((int)TextBoxExt.InputModes.Any & this.m_inputMode))
                 {
                     //カット＆ペーストした文字数 
                     int cutPasteChar = availableChars - clipboardText.Length;
@@ -393,14 +393,14 @@ namespace ZenviNia
             }
 
             //すべての入力を可とするモードなら
-            if (((int)TextBoxExt.InputModes.Any) == (Int32)((int)TextBoxExt.InputModes.Any & this.m_inputMode))
+            if (((int)TextBoxExt.InputModes.Any) == ((int)TextBoxExt.InputModes.Any & this.m_inputMode))
             {
                 // As in OnPaste, Any mode accepts every character, symbols included.
                 return true;
             }
 
             //アルファベットの入力が可なら
-            if (((int)TextBoxExt.InputModes.Alpha) == (Int32)((int)TextBoxExt.InputModes.Alpha & this.m_inputMode))
+            if (((int)TextBoxExt.InputModes.Alpha) == ((int)TextBoxExt.InputModes.Alpha & this.m_inputMode))
             {
                 //キーコードがアルファベットならば
                 if (IsValidChar == false)
@@ -412,7 +412,7 @@ namespace ZenviNia
             }
 
             //数値の入力が可なら
-            if (((int)TextBoxExt.InputModes.Numeric) == (Int32)((int)TextBoxExt.InputModes.Numeric & this.m_inputMode))
+            if (((int)TextBoxExt.InputModes.Numeric) == ((int)TextBoxExt.InputModes.Numeric & this.m_inputMode))
             {
                 //Shiftキーが押されておらず、キーコードが数値ならば
                 if ((IsValidChar == false) && (IsShiftOn == false))
@@ -424,7 +424,7 @@ namespace ZenviNia
             }
 
             //半角カナ入力なら
-            if (((int)TextBoxExt.InputModes.KanaHalf) == (Int32)((int)TextBoxExt.InputModes.KanaHalf & this.m_inputMode))
+            if (((int)TextBoxExt.InputModes.KanaHalf) == ((int)TextBoxExt.InputModes.KanaHalf & this.m_inputMode))
             {
                 //キーコードが半角カナならば
                 if (IsValidChar == false)
@@ -435,7 +435,7 @@ namespace ZenviNia
             }
 
             //漢字入力方式
-            if ((((int)TextBoxExt.InputModes.Kanji) == (Int32)((int)TextBoxExt.InputModes.Kanji & this.m_inputMode)) && (IsValidChar == false))
+            if ((((int)TextBoxExt.InputModes.Kanji) == ((int)TextBoxExt.InputModes.Kanji & this.m_inputMode)) && (IsValidChar == false))
             {
                 //まだ判定が終わっていない場合
                 if (IsValidChar == false)
