@@ -53,7 +53,7 @@ namespace Tests
             }
         }
 
-        string Cipher(string password) => Protocol.PasswordCipher(password, XmlCtrl.TRIPLE_DES_KEY, XmlCtrl.TRIPLE_DES_KEY3);
+        string Cipher(string password) => Protocol.PasswordCipher(password, XmlCtrl.AES_KEY, XmlCtrl.AES_IV_SENDER);
 
         void StartProcess(string file, string arguments)
         {

@@ -44,8 +44,8 @@ namespace RENVILOR_DB_Receive
         private Boolean					rebootEnd = true;// IP、ポート変更後再起動完了フラグ
         private ushort					status;
         private string                  errCode;
-        private int                     panaResult1;
-        private int                     talvatoResult;
+        private int                     dbLoadResult;
+        private int                     csvCopyResult;
         private int                     waitCounter;
         private Boolean	                portUseStatus = false;// Port指定不正を伝えるフラグ
         public static List<string>      logListBackup = null;// ログ情報バックアップ（再起動後の情報引き継ぎ用）
@@ -653,7 +653,7 @@ namespace RENVILOR_DB_Receive
                         dbUpdateFlagS = false;
                     }
                     // 制御フラグの初期化
-                    panaResult1 = 0;
+                    dbLoadResult = 0;
                     byte[] buffer = new byte[4096];
                     int n;
 
@@ -687,12 +687,12 @@ namespace RENVILOR_DB_Receive
                     if (ret != 0)
                     {
                         m_logCtrl.WriteLog(m_langFile.GetSentence((int)WordId.logDBReplaceFailure) + " : " + ret.ToString(), LogCtrl.LogLevel.debug, "-", "-", "-");
-                        panaResult1 = 0;
+                        dbLoadResult = 0;
                     }
                     else
                     {
                         m_logCtrl.WriteLog(m_langFile.GetSentence((int)WordId.logDBReplaceEnd), LogCtrl.LogLevel.debug, "-", "-", "-");
-                        panaResult1 = 1;
+                        dbLoadResult = 1;
                     }
                     // データベースの取り込み終了
                     dbUpdateFlagP = false;
@@ -700,7 +700,7 @@ namespace RENVILOR_DB_Receive
                 catch (Exception ex)
                 {
                     m_logCtrl.WriteLog(m_langFile.GetSentence((int)WordId.logDBReplaceFailure) + " : " + ex.Message, LogCtrl.LogLevel.debug, "-", "-", "-");
-                    panaResult1 = 0;
+                    dbLoadResult = 0;
                     dbUpdateFlagP = false;
                 }
                 dbUpdateFlag2 = false;
@@ -873,14 +873,14 @@ namespace RENVILOR_DB_Receive
                 if (dbUpdateFlag2 == false && dbUpdateFlagP == false && dbUpdateFlagS == true && dbUpdateFlag3 == false && dbUpdateFlag0 == true)
                 {
                     // データベース取り込み成功の場合
-                    if (panaResult1 == 1)
+                    if (dbLoadResult == 1)
                     {
                         // CSVファイルの置き換え
-                        talvatoResult = CYRETIX300DBReplace();// 0＝コピー失敗、1＝コピー先フォルダ作成後にコピー失敗、2＝正常、3＝取り込み不要
+                        csvCopyResult = CYRETIX300DBReplace();// 0＝コピー失敗、1＝コピー先フォルダ作成後にコピー失敗、2＝正常、3＝取り込み不要
                         dbUpdateFlagS = false;
                         m_logCtrl.WriteLog(m_langFile.GetSentence((int)WordId.logDBReplaceEnd), LogCtrl.LogLevel.debug, "-", "-", "-");
 
-                        if (talvatoResult >= 2)// 置き換え済または不要の場合
+                        if (csvCopyResult >= 2)// 置き換え済または不要の場合
                         {
                             // パス設定
                             string oldBackPath = m_xmlCtrl.GetMasterParentDLDirectoryName() + "\\" + m_xmlCtrl.GetMasterPreDLDirectoryName();
@@ -934,7 +934,7 @@ namespace RENVILOR_DB_Receive
                     waitCounter = waitCounter - 1;
                     if (waitCounter == 0)
                     {
-                        if (panaResult1 == 1 && (talvatoResult >= 2 || server.fileCount == 1) )// データベース取り込み成功＆CSV置き換え成功または不要
+                        if (dbLoadResult == 1 && (csvCopyResult >= 2 || server.fileCount == 1) )// データベース取り込み成功＆CSV置き換え成功または不要
                         {
                             updateResult = true;
                         }
@@ -1376,11 +1376,11 @@ namespace RENVILOR_DB_Receive
                 }
                 else
                 {
-                    if (panaResult1 == 0)
+                    if (dbLoadResult == 0)
                     {
                         errCode = "5010";
                     }
-                    else if(talvatoResult < 2)
+                    else if(csvCopyResult < 2)
                     {
                         errCode = "5011";
                     }

@@ -427,7 +427,7 @@ namespace RENVILOR_DB_Receive
                             }
                             string[] commandBuffers = read_buf.Split(Separator);
                             byte[] comBuf;
-                            string tgDirectory;
+                            string targetFileName;
                             const uint byteLengthZero = 0x00000000;
                             UInt32 readByteLength;
                             byte[] dataBlock;
@@ -448,8 +448,8 @@ namespace RENVILOR_DB_Receive
                                     m_xmlCtrl.SetMasterStartDate(startDateTime.ToString("yyMMddHHmm"));
                                     comBuf = Convert.FromBase64String(commandBuffers[1]);
                                     fileCount = BitConverter.ToUInt32(comBuf, 0);
-                                    tgDirectory = Path.GetFileName(commandBuffers[2]);
-                                    m_xmlCtrl.SetMasterDLFileName(tgDirectory);
+                                    targetFileName = Path.GetFileName(commandBuffers[2]);
+                                    m_xmlCtrl.SetMasterDLFileName(targetFileName);
                                     comBuf = Convert.FromBase64String(commandBuffers[3]);
                                     readByteLength = BitConverter.ToUInt32(comBuf, 0);
                                     dataBlock = Convert.FromBase64String(commandBuffers[4]);
@@ -520,7 +520,7 @@ namespace RENVILOR_DB_Receive
                                         }
 
                                         //ファイルの作成 バックアップファイル
-                                        string fileName = createDir + "\\" + tgDirectory;
+                                        string fileName = createDir + "\\" + targetFileName;
 
                                         //ファイル書き込み
                                         fs = new FileStream(fileName, FileMode.Create, FileAccess.Write);

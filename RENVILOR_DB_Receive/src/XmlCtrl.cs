@@ -114,9 +114,9 @@ namespace RENVILOR_DB_Receive
         private const int MAX_LOG_DSPLINES = 3000;   //組込ログ出力件数の最大数 2017.12.24
 
         //暗号化時のキー
-        public const string TRIPLE_DES_KEY = "KEY_PLACEHOLDER1";
-        private const string TRIPLE_DES_KEY2 = "SynchronizeAgent";
-        public const string TRIPLE_DES_KEY3 = "Synchronize Serv";
+        public const string AES_KEY = "KEY_PLACEHOLDER1";
+        private const string AES_IV = "SynchronizeAgent";
+        public const string AES_IV_SENDER = "Synchronize Serv";
 
 
         // ◆クラス変数定義（外部参照不可）
@@ -283,8 +283,8 @@ namespace RENVILOR_DB_Receive
                 AesCryptoServiceProvider rijndael = new AesCryptoServiceProvider();
                 rijndael.BlockSize = 128;
                 rijndael.KeySize = 128;
-                rijndael.IV = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY2 );
-                rijndael.Key = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY );
+                rijndael.IV = Encoding.UTF8.GetBytes( AES_IV );
+                rijndael.Key = Encoding.UTF8.GetBytes( AES_KEY );
                 rijndael.Mode = CipherMode.CBC;
                 rijndael.Padding = PaddingMode.PKCS7;
                 using( ICryptoTransform decryptor = rijndael.CreateDecryptor() )
@@ -338,8 +338,8 @@ namespace RENVILOR_DB_Receive
                 AesCryptoServiceProvider rijndael = new AesCryptoServiceProvider();
                 rijndael.BlockSize = 128;
                 rijndael.KeySize = 128;
-                rijndael.IV = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY2 );
-                rijndael.Key = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY );
+                rijndael.IV = Encoding.UTF8.GetBytes( AES_IV );
+                rijndael.Key = Encoding.UTF8.GetBytes( AES_KEY );
                 rijndael.Mode = CipherMode.CBC;
                 rijndael.Padding = PaddingMode.PKCS7;
                 using( ICryptoTransform decryptor = rijndael.CreateDecryptor() )
@@ -380,8 +380,8 @@ namespace RENVILOR_DB_Receive
                 AesCryptoServiceProvider rijndael = new AesCryptoServiceProvider();
                 rijndael.BlockSize = 128;
                 rijndael.KeySize = 128;
-                rijndael.IV = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY3 );
-                rijndael.Key = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY );
+                rijndael.IV = Encoding.UTF8.GetBytes( AES_IV_SENDER );
+                rijndael.Key = Encoding.UTF8.GetBytes( AES_KEY );
                 rijndael.Mode = CipherMode.CBC;
                 rijndael.Padding = PaddingMode.PKCS7;
                 using( ICryptoTransform decryptor = rijndael.CreateDecryptor() )
@@ -1302,8 +1302,8 @@ namespace RENVILOR_DB_Receive
             AesCryptoServiceProvider rijndael = new AesCryptoServiceProvider();
             rijndael.BlockSize = 128;
             rijndael.KeySize = 128;
-            rijndael.IV = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY2 );
-            rijndael.Key = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY );
+            rijndael.IV = Encoding.UTF8.GetBytes( AES_IV );
+            rijndael.Key = Encoding.UTF8.GetBytes( AES_KEY );
             rijndael.Mode = CipherMode.CBC;
             rijndael.Padding = PaddingMode.PKCS7;
             using( ICryptoTransform encryptor = rijndael.CreateEncryptor() )
@@ -1340,8 +1340,8 @@ namespace RENVILOR_DB_Receive
             AesCryptoServiceProvider rijndael = new AesCryptoServiceProvider();
             rijndael.BlockSize = 128;
             rijndael.KeySize = 128;
-            rijndael.IV = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY2 );
-            rijndael.Key = Encoding.UTF8.GetBytes( TRIPLE_DES_KEY );
+            rijndael.IV = Encoding.UTF8.GetBytes( AES_IV );
+            rijndael.Key = Encoding.UTF8.GetBytes( AES_KEY );
             rijndael.Mode = CipherMode.CBC;
             rijndael.Padding = PaddingMode.PKCS7;
             using( ICryptoTransform encryptor = rijndael.CreateEncryptor() )

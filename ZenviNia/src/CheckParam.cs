@@ -771,15 +771,15 @@ namespace ZenviNia
         /// 記号チェック
         /// </summary>
         /// <param name="chr">対象文字</param>
-        /// <param name="effect">記号一覧</param>
+        /// <param name="signs">記号一覧</param>
         /// <returns>チェック結果</returns>
-        private static bool IsSignCheck(char chr, string effect)
+        private static bool IsSignCheck(char chr, string signs)
         {
             bool ret = false;
 
-            // A null effect string would throw here. Callers in this class always pass a fixed
+            // A null signs string would throw here. Callers in this class always pass a fixed
             // literal.
-            char[] arrChr = effect.ToCharArray();
+            char[] arrChr = signs.ToCharArray();
 
             foreach (char tmp in arrChr)
             {

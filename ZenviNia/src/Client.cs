@@ -251,7 +251,6 @@ namespace ZenviNia
         /// <returns></returns>
         public bool StartClient(ref Byte[] response1, ref Byte[] response2, string sendFile1, string sendFile2)
         {
-            Encoding UTF8Encoding = System.Text.Encoding.UTF8;
             sendFileName1 = sendFile1;
             sendFileName2 = sendFile2;
             try
@@ -349,7 +348,7 @@ namespace ZenviNia
         /// </summary>
         public void listenClient()
         {
-            Encoding UTF8Encoding = System.Text.Encoding.UTF8;
+            Encoding encoding = System.Text.Encoding.UTF8;
             try
             {
                 rec_response2[0] = 0;
@@ -366,7 +365,7 @@ namespace ZenviNia
                     client.Connect(hostIPE);
                     // コマンド用ストリーム作成
                     ns = client.GetStream();             // TCP/IPによる読み書きに使用するストリームを取得
-                    clientWriter = new StreamWriter(ns, UTF8Encoding);   // ストリーム経由で書き込むためのStreamWriterを作る
+                    clientWriter = new StreamWriter(ns, encoding);   // ストリーム経由で書き込むためのStreamWriterを作る
 
                     string request = "";
                     if (rec_response1[0] == command1)
@@ -433,7 +432,7 @@ namespace ZenviNia
 
                         // バイト型からハッシュ値を計算して文字列に変換
                         string text = System.BitConverter.ToString(inData);
-                        byte[] data = UTF8Encoding.GetBytes(text);
+                        byte[] data = encoding.GetBytes(text);
                         byte[] fileHash = cryptograph.ComputeHash(data);
 
                         // データ連結
@@ -459,7 +458,7 @@ namespace ZenviNia
                             fs.Close();
                             // バイト型からハッシュ値を計算して文字列に変換
                             string text2 = System.BitConverter.ToString(inData2);
-                            byte[] data2 = UTF8Encoding.GetBytes(text2);
+                            byte[] data2 = encoding.GetBytes(text2);
                             byte[] fileHash2 = cryptograph.ComputeHash(data2);
 
                             // データ連結
@@ -470,15 +469,15 @@ namespace ZenviNia
                         }
 
                         // IPアドレスもセットする
-                        string pword = clientAddress.ToString();
-                        var pwLength = pword.Length;
-                        var pwLengthCon = (uint)pwLength;
-                        var pwBytes = System.BitConverter.GetBytes(pwLengthCon);
+                        string ipAdd = clientAddress.ToString();
+                        var ipLength = ipAdd.Length;
+                        var ipLengthCon = (uint)ipLength;
+                        var ipbytes = System.BitConverter.GetBytes(ipLengthCon);
 
                         // データ連結
                         request = request + Separator +
-                         System.Convert.ToBase64String(pwBytes) + Separator +
-                         pword;
+                         System.Convert.ToBase64String(ipbytes) + Separator +
+                         ipAdd;
 
                         sendEnd = true;
                         sendEnd2 = true;
@@ -534,7 +533,7 @@ namespace ZenviNia
                                 sendEnd = true;
                             }
 
-                            string errNo = UTF8Encoding.GetString(rec_response2, 3, 4);
+                            string errNo = encoding.GetString(rec_response2, 3, 4);
                             if ((rec_response2[0] == response2) && (errNo == "5001"))
                             {
                                 //自身の切断
@@ -560,9 +559,9 @@ namespace ZenviNia
                 client.Close();
             }
 
-            catch (SocketException expacetion)
+            catch (SocketException exception)
             {
-                MessageBox.Show(expacetion.Message, "Client");
+                MessageBox.Show(exception.Message, "Client");
             }
             catch (IOException)
             {

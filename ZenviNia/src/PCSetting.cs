@@ -970,7 +970,7 @@ namespace ZenviNia
             // but the scan goes on, so later octets are still counted.
             int addrStatus = 0;                                 // 値が255のオクテット数
             bool ipAddrFlag = true;                             // IPアドレス指定
-            int scriptCnt = 0;                                  // ドットの数
+            int dotCount = 0;                                  // ドットの数
             bool parseFlag;
             string hostStrBuf = "";
             int ipValue;
@@ -988,7 +988,7 @@ namespace ZenviNia
                 {
                     if (charBuf == ".")
                     {                       // 「.」あれば「_ipFlagCount」+1
-                        scriptCnt += 1;
+                        dotCount += 1;
                         if (hostStrBuf == "")
                         {            // ...という文字列はエラー
                             ipValueFlag = false;
@@ -1025,7 +1025,7 @@ namespace ZenviNia
             // octet can add to addrStatus.
             if (ipValueFlag == true || (ipValueFlag == false && addrStatus != 0))
             {
-                if (scriptCnt == 3 && !string.IsNullOrWhiteSpace(hostStrBuf) && hostStrBuf.Length <= 3)
+                if (dotCount == 3 && !string.IsNullOrWhiteSpace(hostStrBuf) && hostStrBuf.Length <= 3)
                 {               // データは「ドット数の数値」の形式
                     // Like the other octets, the last one has at most three digits, so Int32.Parse
                     // cannot overflow.
@@ -1056,7 +1056,7 @@ namespace ZenviNia
             {
                 ipValueFlag = true;
                 hostStrBuf = "";
-                scriptCnt = 0;                              // ドットの数
+                dotCount = 0;                              // ドットの数
                 charBuf = "";
                 for (i = 0; i < hostNameTextBox.Text.Length; i++)
                 {               // ドメイン名候補判定

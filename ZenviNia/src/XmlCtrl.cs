@@ -119,8 +119,8 @@ namespace ZenviNia
         }
 
         //  文字列暗号用キー
-        public const string TRIPLE_DES_KEY = "KEY_PLACEHOLDER1";
-        public const string TRIPLE_DES_KEY2 = "Synchronize Serv";
+        public const string AES_KEY = "KEY_PLACEHOLDER1";
+        public const string AES_IV = "Synchronize Serv";
         #endregion
 
         #region ::プロパティ:
@@ -282,10 +282,10 @@ namespace ZenviNia
                 cryptoProvider.KeySize = 128;
 
                 //初期化ベクトル
-                cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY2);
+                cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(AES_IV);
 
                 //共通鍵
-                cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY);
+                cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(AES_KEY);
 
                 //暗号化モード
                 cryptoProvider.Mode = CipherMode.CBC;
@@ -361,10 +361,10 @@ namespace ZenviNia
                     cryptoProvider.KeySize = 128;
 
                     //初期化ベクトル
-                    cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY2);
+                    cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(AES_IV);
 
                     //共通鍵
-                    cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY);
+                    cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(AES_KEY);
 
                     //暗号化モード
                     cryptoProvider.Mode = CipherMode.CBC;
@@ -1461,10 +1461,10 @@ namespace ZenviNia
             cryptoProvider.KeySize = 128;
 
             //初期化ベクトル
-            cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY2);
+            cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(AES_IV);
 
             //共通鍵
-            cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY);
+            cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(AES_KEY);
 
             //暗号化モード
             cryptoProvider.Mode = CipherMode.CBC;
@@ -1514,10 +1514,10 @@ namespace ZenviNia
             cryptoProvider.KeySize = 128;
 
             //初期化ベクトル
-            cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY2);
+            cryptoProvider.IV = System.Text.Encoding.UTF8.GetBytes(AES_IV);
 
             //共通鍵
-            cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(TRIPLE_DES_KEY);
+            cryptoProvider.Key = System.Text.Encoding.UTF8.GetBytes(AES_KEY);
 
             //暗号化モード
             cryptoProvider.Mode = CipherMode.CBC;
