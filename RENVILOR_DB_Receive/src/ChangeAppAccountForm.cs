@@ -198,16 +198,16 @@ namespace RENVILOR_DB_Receive
             this.txtCurPasswd.SetInputMode((int)TextBoxExt.InputModes.Alphanumeric, CheckParam.ValidSpecialStringsPSSCTAccessUserName);
             // Overrides the designer MaxLength of 8 so an existing password of up to 32 characters
             // can be typed.
-            this.txtCurPasswd.MaxLength = 32;
+            this.txtCurPasswd.MaxLength = (int)CheckParam.MaxSize.DeviceAccessPasswordLength;
 
             //新しいパスワード用
             this.txtNewPasswd.SetInputMode((int)TextBoxExt.InputModes.Alphanumeric, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
             this.txtNewPasswd.InputTarget = (int)TextBoxExtUserPass.InputTaget.Password;
-            this.txtNewPasswd.MaxLength = 32;
+            this.txtNewPasswd.MaxLength = (int)CheckParam.MaxSize.DeviceAccessPasswordLength;
             // Length range for the new password; the box's own validation, reflected in its back
             // colour, governs whether OK can enable.
-            this.txtNewPasswd.RequiredMinimum = 8;
-            this.txtNewPasswd.RequiredMaximum = 32;
+            this.txtNewPasswd.RequiredMinimum = (int)CheckParam.MinSize.RegistPasswordLength;
+            this.txtNewPasswd.RequiredMaximum = (int)CheckParam.MaxSize.RegistPasswordLength;
             this.txtNewPasswd.PasswordType = (int)CheckParam.ePasswordType.AlphaNumericSign_3TypesMix;
             // The two new-password boxes point at each other so each can validate against the
             // other's text.
@@ -219,9 +219,9 @@ namespace RENVILOR_DB_Receive
             //新しいパスワード確認用
             this.txtConfirmNewPasswd.SetInputMode((int)TextBoxExt.InputModes.Alphanumeric, CheckParam.ValidSpecialStringsPSSCTAccessPassword);
             this.txtConfirmNewPasswd.InputTarget = (int)TextBoxExtUserPass.InputTaget.RePassword;
-            this.txtConfirmNewPasswd.MaxLength = 32;
-            this.txtConfirmNewPasswd.RequiredMinimum = 8;
-            this.txtConfirmNewPasswd.RequiredMaximum = 32;
+            this.txtConfirmNewPasswd.MaxLength = (int)CheckParam.MaxSize.DeviceAccessPasswordLength;
+            this.txtConfirmNewPasswd.RequiredMinimum = (int)CheckParam.MinSize.RegistPasswordLength;
+            this.txtConfirmNewPasswd.RequiredMaximum = (int)CheckParam.MaxSize.RegistPasswordLength;
             this.txtConfirmNewPasswd.PairTxtPassword = this.txtNewPasswd;
             this.txtConfirmNewPasswd.BackColorChanged += new EventHandler(this.TextBox_BackColorChanged);
 

@@ -204,7 +204,7 @@ namespace RENVILOR_DB_Receive
                 if ((Convert.ToInt32(Common.API_RET.API_RET_NORMAL) != getSts) &&
                     (Convert.ToInt32(Common.API_RET.API_RET_INFO_NOMATCH) != getSts))
                 {
-                    MessageBox.Show(langFile.GetSentence(140000204), langFile.GetSentence(140000210));
+                    MessageBox.Show(langFile.GetSentence((int)MainWindow.eErrMsg.msgErrNICnotFound), langFile.GetSentence((int)MainWindow.eErrMsg.lblStartupError));
                     //EIWINZ057-000 処理戻り値エラーが発生して対象NIC名がありません。
                 } 
 
@@ -328,9 +328,9 @@ namespace RENVILOR_DB_Receive
                 {
                     //ネットワークエラーダイアログの表示
                     //EIWINZ057-000
-                    MessageBox.Show(langFile.GetSentence(140000204), langFile.GetSentence(140000210));
+                    MessageBox.Show(langFile.GetSentence((int)MainWindow.eErrMsg.msgErrNICnotFound), langFile.GetSentence((int)MainWindow.eErrMsg.lblStartupError));
                     // Besides the dialog, the missing network is logged at warning level.
-                    logCtrl.WriteLog(langFile.GetSentence(140000212), LogCtrl.LogLevel.worn, "-", "-", "-");
+                    logCtrl.WriteLog(langFile.GetSentence((int)MainWindow.eErrMsg.nicConfigError), LogCtrl.LogLevel.worn, "-", "-", "-");
                     MainWindow.nicStatus = false;
                 }
                 #endregion

@@ -396,7 +396,7 @@ namespace ZenviNia
         private bool CheckRegistUserName(string userName)
         {
             //最小文字数は5文字、最大文字数は32文字
-            return CheckRegistUserName(userName, 5, 32);
+            return CheckRegistUserName(userName, (int)MinSize.RegistUserNameLength, (int)MaxSize.RegistUserNameLength);
         }
 
         /// <summary>

@@ -354,7 +354,7 @@ namespace ZenviNia
             this.pcNameLabel.Text = m_langFile.GetSentence((int)WordId.subPCNameSetLabel);
             this.ipAdrsLabel.Text = m_langFile.GetSentence((int)WordId.ipAddressSetLabel);
             this.portNoLabel.Text = m_langFile.GetSentence((int)WordId.portNoSetLabel);
-            this.portNoTextBox.SetInputMode(2);
+            this.portNoTextBox.SetInputMode((int)TextBoxExt.InputModes.Numeric);
             // 50000 is the default port filled into the port box each time the input fields are
             // reset.
             this.portNoTextBox.Text = "50000";
