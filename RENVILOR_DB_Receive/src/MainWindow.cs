@@ -1204,8 +1204,7 @@ namespace RENVILOR_DB_Receive
             }
             catch (Exception e)
             {
-                string hostIP = "";
-                hostIP = m_xmlCtrl.GetSubPCIp();
+                string hostIP = m_xmlCtrl.GetSubPCIp();
 
                 m_logCtrl.WriteLog(e.ToString(), LogCtrl.LogLevel.info, hostIP, m_xmlCtrl.GetSubPCPort().ToString(), 
                                     "-");

@@ -477,8 +477,6 @@ namespace RENVILOR_DB_Receive
                                         comBuf = Convert.FromBase64String(commandBuffers[6]);
                                         readByteLength2 = BitConverter.ToUInt32(comBuf, 0);
                                         dataBlock2 = Convert.FromBase64String(commandBuffers[7]);
-                                        dataBlock2 = new byte[dataBlock2.Length];
-                                        dataBlock2 = Convert.FromBase64String(commandBuffers[7]);
                                         md5String = BitConverter.ToString(dataBlock2);
                                         md5Byte = enc.GetBytes(md5String);
                                         checkMd5Buf = md5.ComputeHash(md5Byte);
@@ -664,12 +662,11 @@ namespace RENVILOR_DB_Receive
                                     wIndex += comBuf.Length;
                                     //サブIPアドレス
                                     string ipString = m_xmlCtrl.GetMasterIp();
-                                    Byte[] ipBuf = new Byte[4];
                                     if (ipString == "")
                                     {
                                         ipString = "0.0.0.0";
                                     }
-                                    ipBuf = System.Net.IPAddress.Parse(ipString).GetAddressBytes();
+                                    Byte[] ipBuf = System.Net.IPAddress.Parse(ipString).GetAddressBytes();
                                     ipBuf.CopyTo(buffer, wIndex);
                                     wIndex += ipBuf.Length;
                                     //ポート番号設定値
