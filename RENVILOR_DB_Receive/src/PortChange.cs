@@ -250,7 +250,6 @@ namespace RENVILOR_DB_Receive
             {
                 this.portNoTextBox.Text = portNo.ToString();
             }
-            // Input mode of TextBoxExt; the meaning of 2 is defined by that class.
             this.portNoTextBox.SetInputMode((int)TextBoxExt.InputModes.Numeric);
         }
 
