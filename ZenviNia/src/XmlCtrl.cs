@@ -256,20 +256,20 @@ namespace ZenviNia
             const string PARAM_STR_NODE_PATH_LOGINID           = "UserAccount/Id";
 
             XmlNode login_ID_           = m_xmlDoc.SelectSingleNode(NODENAME_TOP + "/" + PARAM_STR_NODE_PATH_LOGINID);
-            string  loginPass1          = login_ID_.InnerText;
+            string  loginID1            = login_ID_.InnerText;
             string  AnsStr              = null;
 
             #region<<文字列暗号>>
-            if(loginPass1 != "")
+            if(loginID1 != "")
             {
                 //文字列を格納する変数を追加(16進数2桁を1要素とし、byte型配列 に格納する)
-                byte[] loginPass2        = new byte[loginPass1.Length / 2]; 
+                byte[] loginID2          = new byte[loginID1.Length / 2]; 
 
                 // 文字列分ループ
-                for (int i = 0; i < loginPass1.Length / 2; i++)
+                for (int i = 0; i < loginID1.Length / 2; i++)
                 {
                     // 16進数2桁を変換し、変数に格納
-                    loginPass2[i] = byte.Parse(loginPass1.Substring(i*2,2), System.Globalization.NumberStyles.HexNumber);
+                    loginID2[i] = byte.Parse(loginID1.Substring(i*2,2), System.Globalization.NumberStyles.HexNumber);
                 }
 
                 // 変換した文字列を格納する変数をインスタンス化
@@ -296,7 +296,7 @@ namespace ZenviNia
                 // 復号化実施
                 using (ICryptoTransform decryptor = cryptoProvider.CreateDecryptor())
                 {
-                    byte[] decrypt = decryptor.TransformFinalBlock(loginPass2, 0, loginPass2.Length);
+                    byte[] decrypt = decryptor.TransformFinalBlock(loginID2, 0, loginID2.Length);
                     AnsStr = System.Text.Encoding.UTF8.GetString(decrypt);
                 }
 
