@@ -503,17 +503,17 @@ namespace ZenviNia
             else
             {
                 string[] s = strElementPath.Split('/');
-                string kaisozuke = NODENAME_TOP;
+                string nodePath = NODENAME_TOP;
                 for (int i = 0; i < s.Length; i++)
                 {
-                    string fullNodePath = kaisozuke;
-                    kaisozuke = kaisozuke + "/" + s[i];
-                    node = m_xmlDoc.SelectSingleNode(kaisozuke);
+                    string parentPath = nodePath;
+                    nodePath = nodePath + "/" + s[i];
+                    node = m_xmlDoc.SelectSingleNode(nodePath);
                     if (node == null)
                     {
                         XmlElement element = m_xmlDoc.CreateElement(s[i]);
-                        XmlNode orgxmlnode = m_xmlDoc.SelectSingleNode(fullNodePath);
-                        orgxmlnode.InsertAfter(element, orgxmlnode.FirstChild);
+                        XmlNode parentNode = m_xmlDoc.SelectSingleNode(parentPath);
+                        parentNode.InsertAfter(element, parentNode.FirstChild);
                     }
                 }
                 node = m_xmlDoc.SelectSingleNode("//xml_data/" + strElementPath);
