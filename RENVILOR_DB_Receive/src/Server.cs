@@ -331,39 +331,39 @@ namespace RENVILOR_DB_Receive
             //--</v1.11>--<2021/1/20>--
             if ((m_pcStatus & pcStatus.appExec) == pcStatus.appExec)
             {
-                status = 0x0001;     //装置アプリ起動状態
+                status = (UInt16)pcStatus.appExec;     //装置アプリ起動状態
             }
             if ((m_pcStatus & pcStatus.statusReq1) == pcStatus.statusReq1)
             {
-                status += 0x0010;       //状態要求１フラグ
+                status += (UInt16)pcStatus.statusReq1;       //状態要求１フラグ
             }
             if ((m_pcStatus & pcStatus.statusReq2) == pcStatus.statusReq2)
             {
-                status += 0x0020;       //状態要求２フラグ
+                status += (UInt16)pcStatus.statusReq2;       //状態要求２フラグ
             }
             if ((m_pcStatus & pcStatus.dbSetting) == pcStatus.dbSetting)
             {
-                status += 0x0040;       //ツール 設定同期要求受信
+                status += (UInt16)pcStatus.dbSetting;       //ツール 設定同期要求受信
             }
             if ((m_pcStatus & pcStatus.dbSetExec) == pcStatus.dbSetExec)
             {
-                status += 0x0100;       //ツール データベース反映 
+                status += (UInt16)pcStatus.dbSetExec;       //ツール データベース反映 
             }
             if ((m_pcStatus & pcStatus.dbSetNEnd) == pcStatus.dbSetNEnd)
             {
-                status += 0x0200;       //ツール データベース異常終了
+                status += (UInt16)pcStatus.dbSetNEnd;       //ツール データベース異常終了
             }
             if ((m_pcStatus & pcStatus.dbSetAEnd) == pcStatus.dbSetAEnd)
             {
-                status += 0x0400;       //ツール データベース正常終了
+                status += (UInt16)pcStatus.dbSetAEnd;       //ツール データベース正常終了
             }
             if ((m_pcStatus & pcStatus.executing) == pcStatus.executing)
             {
-                status += 0x4000;       //ツール 実行中
+                status += (UInt16)pcStatus.executing;       //ツール 実行中
             }
             if ((m_pcStatus & pcStatus.busy) == pcStatus.busy)
             {
-                status += 0x8000;       //ツール ビジー
+                status += (UInt16)pcStatus.busy;       //ツール ビジー
             }
             m_xmlCtrl.SetMasterStatus(status);
             return status;
@@ -377,7 +377,7 @@ namespace RENVILOR_DB_Receive
             Byte[] buffer = new Byte[45];
             //--<v1.11>--<2021/1/20>--
             errCode = "0001";
-            status = 0x0001;//装置起動済み
+            status = (UInt16)pcStatus.appExec;//装置起動済み
             m_pcStatus = pcStatus.appExec;
             //--</v1.11>--<2021/1/20>--
             DateTime startDateTime = DateTime.Now;
