@@ -43,6 +43,9 @@ namespace Tests
         internal static void Stop(MainWindow window)
         {
             Server server = Ui.Get<Server>(window, "server");
+            // The server thread logs after it answers: let it finish the connection first, or the
+            // abort below can meet that log write and leave two message boxes open.
+            for (int i = 0; i < 50 && server.tcpExecFlag; i++) System.Threading.Thread.Sleep(100);
             server.CloseServer();
             Ui.Get<System.Threading.Thread>(server, "threadServer").Join(5000);
             // Under Mono a tray icon still shown is hidden again by its finalizer, which hangs the
