@@ -168,6 +168,7 @@ namespace Tests
         [InlineData("PC2", "127.0.0.300", "20000", 4000015)]
         [InlineData("PC2", "127.0.0.2", "20000", 4000016)]
         [InlineData("PC2", "127.0.0.12345678901", "20000", 4000015)]
+        [InlineData("PC2", "", "20077", 4000015)]
         [InlineData("PC2", "127.0.0.3", "70000", 8000005)]
         [InlineData("PC2", "127.0.0.3", "123456789012", 8000005)]
         public void SubPCSettingRejectsBadInputWithItsMessage(string name, string address, string port, int messageId)

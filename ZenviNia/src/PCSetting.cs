@@ -1084,9 +1084,9 @@ namespace ZenviNia
 
                 if (ipValueFlag)
                 {                        // FQDN形式チェック
-                    // After the loop, charBuf holds the last character of the text. A trailing "."
-                    // or a last label over 63 characters rejects the name.
-                    if (charBuf == "." || hostStrBuf.Length > 63)
+                    // After the loop, charBuf holds the last character of the text. A trailing ".",
+                    // an empty last label (so an empty text) or one over 63 characters rejects the name.
+                    if (charBuf == "." || hostStrBuf == "" || hostStrBuf.Length > 63)
                     {            // 末尾に「.」があればドメインではない
                         ipValueFlag = false;
                     }
