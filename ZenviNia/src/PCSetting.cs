@@ -1084,9 +1084,9 @@ namespace ZenviNia
 
                 if (ipValueFlag)
                 {                        // FQDN形式チェック
-                    // After the loop, hostStrBuf holds the last label. It is empty after a trailing
-                    // "." and for an empty text; an empty label or one over 63 characters rejects the name.
-                    if (hostStrBuf == "" || hostStrBuf.Length > 63)
+                    // After the loop, charBuf holds the last character of the text. A trailing ".",
+                    // an empty last label (so an empty text) or one over 63 characters rejects the name.
+                    if (charBuf == "." || hostStrBuf == "" || hostStrBuf.Length > 63)
                     {            // 末尾に「.」があればドメインではない
                         ipValueFlag = false;
                     }
