@@ -43,11 +43,12 @@ namespace Tests
         internal static void Stop(MainWindow window)
         {
             Server server = Ui.Get<Server>(window, "server");
-            // The server thread logs after it answers: let it finish the connection first, or the
-            // abort below can meet that log write and leave two message boxes open.
-            for (int i = 0; i < 50 && server.tcpExecFlag; i++) System.Threading.Thread.Sleep(100);
-            server.CloseServer();
+            // Let the server thread finish its connection and leave its loop itself before CloseServer
+            // aborts it: an abort that meets its log write leaves two message boxes open, and under
+            // Mono one that meets the thread as it ends crashes the test host.
+            Ui.Set(server, "serverStopReq", true);
             Ui.Get<System.Threading.Thread>(server, "threadServer").Join(5000);
+            server.CloseServer();
             // Under Mono a tray icon still shown is hidden again by its finalizer, which hangs the
             // test host when it unloads.
             Ui.Get<NotifyIcon>(window, "dbRecNotifyIcon").Visible = false;
