@@ -85,9 +85,14 @@ namespace Tests
             return dir;
         }
 
+        /// <summary>Reads the log, sharing it with a server thread that may be writing its next line.</summary>
         public static string Log(string dir)
         {
-            return File.ReadAllText(Path.Combine(dir, @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_DataSend.log"));
+            string path = Path.Combine(dir, @"C:\Program Files (x86)\Lorvolin\renvilor_Sync\RENVILOR_DataSend.log");
+            using (var reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd();
+            }
         }
 
         public static void UnregisterChannels()
